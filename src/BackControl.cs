@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
 
-public enum enumAction { Idle, Zoom, ChangeScene }
+public enum enumAction { Idle, Zoom, ChangeScene, Move, Flip, ZoomMove, ZoomMoveBack, ZoomMoveSecond, Delay, DelayShort, Effect, EffectSecond, CallCheckFirst, CallMoveToGroundAfterFlip, CallBackToSlot, ArrangeSlot, ArrangeSlotNoSort }
 
 public class BackControl : MonoBehaviour
 {
