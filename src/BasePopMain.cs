@@ -39,7 +39,7 @@ public class BasePopMain : MonoBehaviour
         LeanTween.scale(this.gameObject, scaleOrigin, 1f).setEase(LeanTweenType.easeOutElastic);
 
         // Every way of closing the popup must call ScrollEnable, or scrolling stays locked.
-        MainManager.Instance.ScrollDisable();
+        MainManager.Instance?.ScrollDisable();
     }
 
     // 팝업에서 공통적으로 사용하는것 들이니까...
@@ -48,7 +48,7 @@ public class BasePopMain : MonoBehaviour
         SoundManager.Instance.PlayEffect(enumEffect.btn);
         // 팝업 화면 끄기...
         this.gameObject.SetActive(false);
-        MainManager.Instance.ScrollEnable();
+        MainManager.Instance?.ScrollEnable();
     }
 
     public virtual void SelectRight()
@@ -56,6 +56,6 @@ public class BasePopMain : MonoBehaviour
         SoundManager.Instance.PlayEffect(enumEffect.btn);
         // 팝업 화면 끄기...
         this.gameObject.SetActive(false);
-        MainManager.Instance.ScrollEnable();
+        MainManager.Instance?.ScrollEnable();
     }
 }

@@ -82,7 +82,7 @@ public class CSPopup : MonoBehaviour
 		// connection.
 		if (www.error == null) {
 			int iStart = www.text.IndexOf("{시작}");
-			int iEnd = www.text.IndexOf("{시작}") + "{시작}".Length;
+			int iEnd = www.text.Length;
 			strAdInfo = www.text.Substring(iStart, iEnd - iStart);
 
 			miRecoveryNumber = 0;

@@ -955,6 +955,7 @@ public class DataManager
 	public void ProcessEnemyBankrupt()
 	{
 		arrayState[curPlayLevel] = enumState.expire;
+		AddRevival(curPlayLevel);
 
 		if (D.COUNT_LEVEL - 1 == curPlayLevel)
 		{
@@ -1170,7 +1171,7 @@ public class DataManager
 
 		S_Revival2 _revival = new S_Revival2(_level, _date.ToBinary().ToString());
 		alRevival.Add(_revival);
-		UNative.Instance.SetAlarm(_level, "Gostop King", string.Format("부활하였습니다! 레벨{0} {1}", D.LEVEL_SHOW[_level], GameText.arrayName[_level]), _second);
+		UNative.Instance.SetAlarm(_level, "Gostop King", string.Format("부활하였습니다! 레벨{0} {1}", D.LEVEL_SHOW[_level], GameText.arrayName[_level]), _span.TotalHours);
 
 		Save();
 	}

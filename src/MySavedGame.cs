@@ -91,6 +91,7 @@ public class MySavedGame : MonoBehaviour
 		if (status == SavedGameRequestStatus.Success)
 		{
 			Debug.Log ("Saved Game Open Success !! Start Load.");
+			MyGoogle.Instance.SetSavedGameInfo(game);
 			LoadGameData(game);
 		}
 		else
@@ -121,10 +122,12 @@ public class MySavedGame : MonoBehaviour
 		{
 			if (_data.Length > 0) 
 			{
+				MyGoogle.Instance.OnSavedGameRead(_data);
 			}
 			else
 			{
 				UNative.Instance.ShowToastShort ("저장된 데이타가 없습니다.");
+				MyGoogle.Instance.OnSavedGameRead(_data);
 			}
 		}
 		else
@@ -176,6 +179,7 @@ public class MySavedGame : MonoBehaviour
 	{
 		if (status == SavedGameRequestStatus.Success) 
 		{
+			SaveGame(game, ClassToByteArray(DataManager.Instance.GetDataForSave()), TimeSpan.FromMinutes(DataManager.Instance.GetTotalPlayMinutes()));
 		}
 		else
 		{
