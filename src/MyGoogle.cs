@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi.SavedGame;
 
@@ -116,7 +117,7 @@ public class MyGoogle : MonoBehaviour
 	{
 		if (!CompleteAuth())
 		{
-			target.SendMessage(method, 0L);
+			StartCoroutine(SendScore(target, method, 0L));
 			return;
 		}
 
@@ -134,8 +135,15 @@ public class MyGoogle : MonoBehaviour
 				if (_isUser)
 					rankUser = _info;
 			}
-			target.SendMessage(method, rankUser.score);
+			StartCoroutine(SendScore(target, method, rankUser.score));
 		});
+	}
+
+	// 서버의 응답처럼 다음 프레임에 점수를 보낸다.
+	IEnumerator SendScore(GameObject target, string method, long score)
+	{
+		yield return null;
+		target.SendMessage(method, score);
 	}
 
 	// 클라우드 저장을 읽어 DataManager에 넘기고 target의 method를 부른다.

@@ -95,7 +95,8 @@ namespace UnityEngine
 
 		static bool Idle() =>
 			!coroutines.Any(c => !c.done && !c.owner.IsDead) && !invokes.Any(i => i.rate < 0 && !i.mb.IsDead)
-			&& pendingScene < 0 && asyncOps.Count == 0 && !destroys.Any(d => d.o) && global::LeanTween.Count == 0;
+			&& pendingScene < 0 && asyncOps.Count == 0 && !destroys.Any(d => d.o) && global::LeanTween.Count == 0
+			&& !Behaviours().Any(mb => mb.live && !mb.started && !mb.IsDead);
 
 		public static void Reset()
 		{
@@ -246,7 +247,7 @@ namespace UnityEngine
 		{
 			if (!go || !go.activeInHierarchy) return;
 			var btn = go.GetComponent<UI.Button>();
-			if (btn != null) { if (btn.enabled) btn.onClick.Invoke(); return; }
+			if (btn != null) { try { if (btn.enabled) btn.onClick.Invoke(); } catch (Exception e) { Debug.LogError(e.ToString()); } return; }
 			var mbs = go.GetComponents<MonoBehaviour>().Where(m => m.live).ToArray();
 			foreach (var name in new[] { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" })
 				foreach (var mb in mbs) if (!mb.IsDead) Call(mb, name);
