@@ -20,6 +20,7 @@ public static class Program
 			if (args[i] == "--scene") scene = args[++i];
 			else if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
 			else if (args[i] == "--data") data = args[++i];
+			else if (args[i] == "--map") { string[] kv = args[++i].Split('=', 2); Engine.HostMap[kv[0]] = kv[1]; }
 		}
 		Directory.CreateDirectory(data);
 		Application.persistentDataPath = System.IO.Path.GetFullPath(data);

@@ -230,6 +230,11 @@ public static partial class Scenes
 			bt.objOff = Label("off", t.transform, "꺼짐").gameObject;
 		}
 
+		// The back key closes the settings popup (the scene has no penalty popup: a blank inactive one).
+		KeyManager km = Obj("KeyManager").AddComponent<KeyManager>();
+		km.popSetting = set.gameObject;
+		(km.popPenalty = Obj("PopPenalty")).SetActive(false);
+
 		// The scene's buttons: a LoadingBar carries the scene changes (OnClick with a scene name).
 		GameObject bar = Obj("LoadingBar", null, 0, -4.2f);
 		Obj("progress", bar.transform);

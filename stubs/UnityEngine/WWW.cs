@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW: a real HTTP GET through HttpClient; Engine.HostMap may point a URL's host elsewhere.
+// Stand-in for Unity's WWW: a real HTTP GET through HttpClient; Engine.HostMap may point a URL's host at a local
+// plain-HTTP server.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -17,6 +18,7 @@ namespace UnityEngine
 			if (Engine.HostMap.TryGetValue(b.Host, out var to) || Engine.HostMap.TryGetValue(b.Host + ":" + b.Port, out to))
 			{
 				var parts = to.Split(':');
+				b.Scheme = Uri.UriSchemeHttp; // a local stand-in server speaks plain HTTP
 				b.Host = parts[0];
 				if (parts.Length > 1) b.Port = int.Parse(parts[1]);
 			}
