@@ -48,4 +48,11 @@ public class PSelectFirst : BasePop
 
         
     }
+
+    // The computer's pick of the two (its turn, Invoked from SetInfo).
+    void AutoSelect()
+    {
+        if (PlayManager.Instance.GetPlayer().ChooseCard(idxLeft, idxRight) == idxLeft) SelectLeft();
+        else SelectRight();
+    }
 }

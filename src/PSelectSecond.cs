@@ -49,4 +49,10 @@ public class PSelectSecond : BasePop
     }
 
     
+    // The computer's pick of the two (its turn, Invoked from SetInfo).
+    void AutoSelect()
+    {
+        if (PlayManager.Instance.GetPlayer().ChooseCard(idxLeft, idxRight) == idxLeft) SelectLeft();
+        else SelectRight();
+    }
 }

@@ -186,6 +186,7 @@ public class PlayManager : MonoBehaviour {
 
     public void StopAutoMode()
     {
+        isAutoMode = false;
     }
 
     public void SetUserWin(bool _value)
