@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeInQuint, easeOutQuint, easeInExpo, easeOutElastic }
+public enum LeanTweenType { linear, easeInQuint, easeOutQuint, easeInExpo, easeOutElastic }
 
 public class LTDescr
 {

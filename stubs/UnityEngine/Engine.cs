@@ -24,7 +24,7 @@ namespace UnityEngine
 		static readonly List<(string path, Object asset)> resources = new List<(string, Object)>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Inv> invokes = new List<Inv>();
-		static readonly List<(Object o, double at)> destroys = new List<(Object, double)>();
+		static readonly List<Object> destroys = new List<Object>();
 		static readonly List<AsyncOperation> asyncOps = new List<AsyncOperation>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static int suspend, pendingScene = -1;
@@ -32,7 +32,7 @@ namespace UnityEngine
 		internal static int activeScene = -1, frame;
 		internal static double now, realNow;
 		internal static HashSet<KeyCode> keysNext = new HashSet<KeyCode>(), keysNow = new HashSet<KeyCode>();
-		internal static bool mouseUp, mouseDown;
+		internal static bool mouseUp;
 
 		public static IEnumerable<GameObject> Objects => all.ToArray();
 
@@ -52,7 +52,7 @@ namespace UnityEngine
 		static void DoTapFrame(GameObject go, Vector3 point)
 		{
 			Input.mousePosition = point;
-			mouseUp = mouseDown = true;
+			mouseUp = true;
 			tapTarget = tapped = go;
 			Frame();
 			tapped = null;
@@ -78,10 +78,10 @@ namespace UnityEngine
 				if (op.progress < 0.9f) op.progress = Math.Min(0.9f, op.progress + 0.3f);
 				else if (op.allowSceneActivation && ready == null) ready = op;
 			}
-			foreach (var d in destroys.ToArray()) if (d.at <= now + 1e-6) { destroys.Remove(d); DestroyNow(d.o); }
+			foreach (var d in destroys.ToArray()) { destroys.Remove(d); DestroyNow(d); }
 			if (ready != null) { asyncOps.Remove(ready); LoadNow(ready.sceneIndex); ready.progress = 1f; ready.isDone = true; }
 			else if (pendingScene >= 0) { int i = pendingScene; pendingScene = -1; LoadNow(i); }
-			mouseUp = mouseDown = false;
+			mouseUp = false;
 			keysNow.Clear();
 			PlayerPrefs.Flush();
 		}
@@ -95,7 +95,7 @@ namespace UnityEngine
 
 		static bool Idle() =>
 			!coroutines.Any(c => !c.done && !c.owner.IsDead) && !invokes.Any(i => i.rate < 0 && !i.mb.IsDead)
-			&& pendingScene < 0 && asyncOps.Count == 0 && !destroys.Any(d => d.o) && global::LeanTween.Count == 0
+			&& pendingScene < 0 && asyncOps.Count == 0 && !destroys.Any(d => d) && global::LeanTween.Count == 0
 			&& !Behaviours().Any(mb => mb.live && !mb.started && !mb.IsDead);
 
 		public static void Reset()
@@ -106,7 +106,7 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			suspend = 0; pendingScene = -1; activeScene = -1; frame = 0; now = realNow = 0;
 			Time.timeScale = 1f; Time.deltaTime = 0f;
-			keysNext.Clear(); keysNow.Clear(); mouseUp = mouseDown = false; tapTarget = null; Input.mousePosition = Vector3.zero;
+			keysNext.Clear(); keysNow.Clear(); mouseUp = false; tapTarget = null; Input.mousePosition = Vector3.zero;
 			QuitRequested = false; Errors.Clear(); HostMap.Clear(); Print = Console.WriteLine;
 		}
 
@@ -166,10 +166,10 @@ namespace UnityEngine
 			{
 				if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 				if (go.activeInHierarchy && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
-				bool want = go.activeInHierarchy && mb.mEnabled && !mb.IsDead;
+				bool want = go.activeInHierarchy && !mb.IsDead;
 				if (want && !mb.live) { mb.live = true; Call(mb, "OnEnable"); }
 				else if (!want && mb.live) { mb.live = false; Call(mb, "OnDisable"); }
-				if (!go.activeInHierarchy) StopCoroutines(mb, x => true);
+				if (!go.activeInHierarchy) StopCoroutines(mb);
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace UnityEngine
 			return l;
 		}
 
-		internal static void QueueDestroy(Object o, float t) { if (o) destroys.Add((o, now + t)); }
+		internal static void QueueDestroy(Object o) { if (o) destroys.Add(o); }
 		static void DestroyNow(Object o)
 		{
 			if (!o) return;
@@ -247,7 +247,7 @@ namespace UnityEngine
 		{
 			if (!go || !go.activeInHierarchy) return;
 			var btn = go.GetComponent<UI.Button>();
-			if (btn != null) { try { if (btn.enabled) btn.onClick.Invoke(); } catch (Exception e) { Debug.LogError(e.ToString()); } return; }
+			if (btn != null) { try { btn.onClick.Invoke(); } catch (Exception e) { Debug.LogError(e.ToString()); } return; }
 			var mbs = go.GetComponents<MonoBehaviour>().Where(m => m.live).ToArray();
 			foreach (var name in new[] { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" })
 				foreach (var mb in mbs) if (!mb.IsDead) Call(mb, name);
@@ -263,8 +263,8 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				foreach (var c in g.comps)
 				{
-					if (!(c is BoxCollider2D box) || !box.enabled || box.destroyed) continue;
-					Vector3 s = Vector3.Scale(g.transform.lossyScale, box.size), pos = g.transform.position + Vector3.Scale(g.transform.lossyScale, box.offset);
+					if (!(c is BoxCollider2D box) || box.destroyed) continue;
+					Vector3 s = Vector3.Scale(g.transform.lossyScale, box.size), pos = g.transform.position;
 					if (Math.Abs(p.x - pos.x) > Math.Abs(s.x) / 2 || Math.Abs(p.y - pos.y) > Math.Abs(s.y) / 2) continue;
 					if (g == tapped) return box;
 					var r = g.GetComponent<Renderer>(); int o = r != null ? r.sortingOrder : 0;
@@ -305,9 +305,9 @@ namespace UnityEngine
 			Step(c);
 			return c;
 		}
-		internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
+		static void StopCoroutines(MonoBehaviour mb)
 		{
-			foreach (var c in coroutines) if (c.owner == (object)mb && which(c)) c.done = true;
+			foreach (var c in coroutines) if (c.owner == (object)mb) c.done = true;
 		}
 		static void Step(Coroutine c)
 		{
@@ -377,7 +377,6 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				var n = (Component)Activator.CreateInstance(c.GetType(), true);
 				n.gameObject = d;
-				if (c is Behaviour b) ((Behaviour)n).mEnabled = b.mEnabled;
 				d.comps.Add(n); map[c] = n;
 			}
 			foreach (Transform ch in s.transform) CopyTree(ch.gameObject, d.transform, map);
@@ -386,7 +385,7 @@ namespace UnityEngine
 		// Unity copies serialized fields: public or [SerializeField] ones of game types; engine types keep all their state.
 		static void CopyFields(object s, object d, Type t, Dictionary<object, object> map, int depth)
 		{
-			for (var ty = t; ty != null && ty != typeof(MonoBehaviour) && ty != typeof(Behaviour) && ty != typeof(Component) && ty != typeof(object); ty = ty.BaseType)
+			for (var ty = t; ty != null && ty != typeof(MonoBehaviour) && ty != typeof(Component) && ty != typeof(object); ty = ty.BaseType)
 			{
 				bool engine = ty.Namespace != null && ty.Namespace.StartsWith("UnityEngine");
 				foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Home = 278 }
+	public enum KeyCode { Escape = 27, Home = 278 }
 
 	public static class Input
 	{
@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.Error.WriteLine("[error] " + message); }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public static class Application
 	{
@@ -117,27 +117,24 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider2D : Behaviour { }
+	public class Collider2D : Component { }
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		public Vector2 offset;
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
 		public Transform transform => collider != null ? collider.transform : null;
-		public Vector2 point;
-		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 
 	public static class Physics2D
 	{
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D { collider = Engine.FrontCollider(origin), point = origin };
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D { collider = Engine.FrontCollider(origin) };
 	}
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main
@@ -149,19 +146,14 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
 	}
 
-	public class Texture2D : Object
-	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Object { }
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 		public Rect rect;
 		public float pixelsPerUnit = 100f;
 		public Bounds bounds => new Bounds { size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0) };
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect, name = texture?.name };
 	}
 
 	public struct Bounds
@@ -172,8 +164,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Vector2 mainTextureOffset;
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public void SetFloat(string name, float value) => floats[name] = value;
+		public void SetFloat(string name, float value) { }
 	}
 
 	public class Renderer : Component
@@ -197,7 +188,7 @@ namespace UnityEngine
 	}
 
 	// Plays nothing; a clip "plays" for its length in game time.
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public AudioClip clip;
 		public bool loop;
@@ -209,18 +200,15 @@ namespace UnityEngine
 		public void Pause() => endAt = -1;
 	}
 
-	public class Animator : Behaviour
+	public class Animator : Component
 	{
-		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public void SetTrigger(string name) => parameters[name] = true;
-		public void SetBool(string name, bool value) => parameters[name] = value;
+		public void SetTrigger(string name) { }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

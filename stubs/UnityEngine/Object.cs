@@ -1,4 +1,4 @@
-// Stand-in for Unity's object model: Object, GameObject, Component, Behaviour, Transform.
+// Stand-in for Unity's object model: Object, GameObject, Component, Transform.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,8 +19,7 @@ namespace UnityEngine
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name;
 
-		public static void Destroy(Object o) => Engine.QueueDestroy(o, 0f);
-		public static void Destroy(Object o, float t) => Engine.QueueDestroy(o, t);
+		public static void Destroy(Object o) => Engine.QueueDestroy(o);
 		public static void DontDestroyOnLoad(Object o)
 		{
 			var go = o is Component c ? c.gameObject : o as GameObject;
@@ -36,7 +35,6 @@ namespace UnityEngine
 		internal bool active = true, isAsset, kept;
 		internal readonly List<Component> comps = new List<Component>();
 		public Transform transform { get; }
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -44,7 +42,6 @@ namespace UnityEngine
 			comps.Add(transform);
 			Engine.Register(this);
 		}
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value)
@@ -77,23 +74,11 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		internal override bool IsDead => destroyed || gameObject == null || gameObject.destroyed;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public void SendMessage(string method) => gameObject.SendMessage(method);
 		public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
-	}
-
-	public class Behaviour : Component
-	{
-		internal bool mEnabled = true;
-		public bool enabled
-		{
-			get => mEnabled;
-			set { if (mEnabled == value) return; mEnabled = value; if (gameObject != null) Engine.Refresh(gameObject, false); }
-		}
 	}
 
 	// Hierarchy math without rotation of children: world = parent world + parent lossyScale x local;
@@ -148,8 +133,6 @@ namespace UnityEngine
 			Engine.Refresh(gameObject, true);
 		}
 		public Transform root => mParent == null ? this : mParent.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public Transform Find(string path)
 		{
 			Transform t = this;

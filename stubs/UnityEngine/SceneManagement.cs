@@ -14,6 +14,5 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName) { int i = Engine.SceneIndex(sceneName); if (Engine.CheckScene(i, sceneName)) Engine.RequestLoad(i); }
 		public static void LoadScene(int sceneBuildIndex) { if (Engine.CheckScene(sceneBuildIndex, "#" + sceneBuildIndex)) Engine.RequestLoad(sceneBuildIndex); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { int i = Engine.SceneIndex(sceneName); return Engine.CheckScene(i, sceneName) ? Engine.RequestLoadAsync(i) : null; }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.CheckScene(sceneBuildIndex, "#" + sceneBuildIndex) ? Engine.RequestLoadAsync(sceneBuildIndex) : null;
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		// A coroutine yielding this waits for the answer (frames don't advance on the wall clock meanwhile).
 		internal void Wait() { try { task.Wait(); } catch (AggregateException) { } }
-		public bool isDone => task.IsCompleted;
 		public string error => !task.IsCompleted ? null : task.IsFaulted ? task.Exception.InnerException.Message : task.IsCanceled ? "timeout" : null;
 		public byte[] bytes => task.IsCompletedSuccessfully ? task.Result : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);
