@@ -57,11 +57,11 @@ public class PopBBuck : BasePop
     {
         base.SelectLeft();
         PopupManager.Instance.SetEvent(eventLeft);
+        // Money moves only on confirm, not when the popup is filled in; the result popup settles a third bbuck.
+        if (eventLeft != ClickEvent.o_END_GAME_BBUCK) UpdateMoney();
         // Restore the default event after dispatching, so a later count-3 popup is the only thing
         // that changes it.
         eventLeft = ClickEvent.f_BBUCK_OK_USER;
-        // Money moves only on confirm, not when the popup is filled in.
-        UpdateMoney();
     }
 
     void SetText(int _idx)

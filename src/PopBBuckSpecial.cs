@@ -49,8 +49,8 @@ public class PopBBuckSpecial : BasePop
     {
         base.SelectLeft();
         PopupManager.Instance.SetEvent(eventLeft);
+        if (eventLeft != ClickEvent.o_END_GAME_BBUCK) UpdateMoney();
         eventLeft = ClickEvent.f_BBUCK_OK_USER;
-        UpdateMoney();
     }
 
     void SetText(int _idx)
