@@ -143,7 +143,6 @@ public class CardPlayer : MonoBehaviour
 
 	public void HidePiCounter()
 	{
-		if (piCounter == null) return;
 		piCounter.UpdateCounter(0, 0f, 0f);
 		piCounter.HideSelf();
 	}
@@ -191,7 +190,6 @@ public class CardPlayer : MonoBehaviour
 		foreach (GameObject obj in slotHand.cards) {
 			Card c = obj.GetComponent<Card>();
 			c.HideAllMarks();
-			if (c.Index == CardInfo.BOMB_CARD_INDEX) continue;
 			if (c.Month == CardInfo.JOKER_MONTH || ground.CheckSameMonth(c.Month) > 0) c.MarkEnable();
 		}
 		slotHand.SetTrippleMark();
@@ -243,16 +241,15 @@ public class CardPlayer : MonoBehaviour
 	public void SelectCard(int _idx)
 	{
 		if (!PM.IsUserTurn || !isWaitingPick) return;
-		SetTouchableHand(false);
 		PlayCard(_idx);
 	}
 
 	void PlayCard(int _idx)
 	{
-		isWaitingPick = false;
-		slotHand.SetTouchable(false);
 		GameObject obj = GetHandCard(_idx);
 		if (obj == null) return;
+		isWaitingPick = false;
+		slotHand.SetTouchable(false);
 		Card card = obj.GetComponent<Card>();
 		card.HideAllMarks();
 
@@ -362,13 +359,13 @@ public class CardPlayer : MonoBehaviour
 
 	Vector3 GetFieldPosition(int _month)
 	{
-		Slot empty = null;
+		Slot s = GetFieldSlot(_month);
+		if (s != null) return s.GetPosition();
 		foreach (GameObject obj in ground.listSlot) {
-			Slot s = obj.GetComponent<Slot>();
-			if (s.Month == _month && s.GetCount() > 0) return s.GetPosition();
-			if (empty == null && s.Month == 0) empty = s;
+			s = obj.GetComponent<Slot>();
+			if (s.Month == 0) return s.GetPosition();
 		}
-		return empty != null ? empty.GetPosition() : new Vector3(D.POS_CENTER_X, D.POS_CENTER_Y, 0f);
+		return new Vector3(D.POS_CENTER_X, D.POS_CENTER_Y, 0f);
 	}
 
 	/// <summary>
@@ -389,7 +386,8 @@ public class CardPlayer : MonoBehaviour
 			ground.AddByPlayer(currentCard);
 		} else if (count == 2) {
 			bool alike = CardInfo.KIND[idxs[0]] == CardInfo.KIND[idxs[1]] && CardInfo.SCORE[idxs[0]] == CardInfo.SCORE[idxs[1]];
-			if (alike || IsComputer) {
+			// 컴퓨터는 선택 팝업에서 스스로 고른다(AutoSelect). 자동 진행 중인 사용자는 바로 고른다.
+			if (alike || (IsComputer && !isEnemy)) {
 				AddToGetList(alike ? idxs[0] : ChooseCard(idxs[0], idxs[1]));
 				AddWaitCardToGround();
 			} else {
@@ -467,21 +465,22 @@ public class CardPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A taken card goes to the slot of its kind; bonus and blank cards go to the junk.
+	/// A taken card goes to the slot of its kind (bonus cards are junk by kind).
 	/// </summary>
 	public void AddCard(GameObject _card, float _delay)
+	{
+		int kind = _card.GetComponent<Card>().Kind;
+		AddCard(_card, kind == CardInfo.C_TWENTY ? slotTwenty : kind == CardInfo.C_TEN ? slotTen : kind == CardInfo.C_FIVE ? slotFive : slotOne, _delay);
+	}
+
+	// 뺏은 피는 (쌍피로 쓴 국진이라도) 피 자리로 간다.
+	void AddCard(GameObject _card, Slot _slot, float _delay)
 	{
 		Card c = _card.GetComponent<Card>();
 		c.IsTouchable = false;
 		c.HideAllMarks();
 		c.Flip();
-		Slot slot = slotOne;
-		if (c.Month != CardInfo.JOKER_MONTH && c.Index != CardInfo.BOMB_CARD_INDEX) {
-			if (c.Kind == CardInfo.C_TWENTY) slot = slotTwenty;
-			else if (c.Kind == CardInfo.C_TEN) slot = slotTen;
-			else if (c.Kind == CardInfo.C_FIVE) slot = slotFive;
-		}
-		slot.AddCard(_card, _delay);
+		_slot.AddCard(_card, _delay);
 	}
 
 	public void MoveGetListToPlayer()
@@ -512,9 +511,8 @@ public class CardPlayer : MonoBehaviour
 	public bool StealCard()
 	{
 		if (other.slotOne.GetCount() <= 0) return false;
-		GameObject obj = other.slotOne.PopOneCard();
-		if (obj != null) AddCard(obj, D.DELAY_NORMAL);
-		return obj != null;
+		AddCard(other.slotOne.PopOneCard(), slotOne, D.DELAY_NORMAL);
+		return true;
 	}
 
 	/// <summary>
@@ -522,25 +520,23 @@ public class CardPlayer : MonoBehaviour
 	/// </summary>
 	public void StealCard(enumItem _item)
 	{
-		GameObject obj = null;
-		if (_item == enumItem.gwang) {
-			if (other.slotTwenty.GetCount() > 0) obj = other.slotTwenty.GetCardByItem(enumItem.twenty);
-		} else if (_item == enumItem.hongdan || _item == enumItem.chungdan || _item == enumItem.chodan) {
-			obj = other.slotFive.GetCardByItem(_item);
-		} else if (_item == enumItem.godori) {
-			obj = other.slotTen.GetCardByItem(_item);
-		} else if (_item == enumItem.pi) {
-			if (other.slotOne.GetCount() > 0) obj = other.slotOne.PopOneCard();
+		if (_item == enumItem.pi) {
+			if (!StealCard()) return;
+		} else {
+			GameObject obj;
+			if (_item == enumItem.gwang) obj = other.slotTwenty.GetCardByItem(enumItem.twenty);
+			else if (_item == enumItem.godori) obj = other.slotTen.GetCardByItem(_item);
+			else obj = other.slotFive.GetCardByItem(_item);
+			if (obj == null) return;
+			AddCard(obj, D.DELAY_NORMAL);
 		}
-		if (obj == null) return;
 
-		AddCard(obj, D.DELAY_NORMAL);
 		other.SetScore();
 		SetScore();
-		foreach (CardPlayer p in new CardPlayer[] { PM.user, PM.enemy }) {
-			p.CheckState();
-			p.CalcMoney();
-		}
+		CheckState();
+		CalcMoney();
+		other.CheckState();
+		other.CalcMoney();
 		PM.userInfo.RefreshInfo();
 		PM.enemyInfo.RefreshInfo();
 	}
@@ -579,12 +575,7 @@ public class CardPlayer : MonoBehaviour
 
 	public void Move32ToPi()
 	{
-		GameObject obj = slotTen.PopCardByIndex(CardInfo.C_KUKJIN);
-		if (obj == null) {
-			PM.TurnCheckProcess2();
-			return;
-		}
-		slotOne.Add32CardToPi(obj);
+		slotOne.Add32CardToPi(slotTen.PopCardByIndex(CardInfo.C_KUKJIN));
 	}
 
 	public void SetScoreAndNext()
@@ -603,30 +594,30 @@ public class CardPlayer : MonoBehaviour
 		if (s20 > score20) AddEffect(s20 == 2 ? 15 : s20 == 3 ? 16 : s20 == 4 ? 17 : 18);
 		score20 = s20;
 
-		bool b;
-		b = HasAll(slotTen, SET_GODORI);
-		if (b && !IsGodori) AddEffect(22);
-		IsGodori = b;
-		scoreGodori = b ? 5 : 0;
-		IsGodoriAlert = !b && IsAlert(slotTen, SET_GODORI);
+		// 셋을 다 가지면 점수, 둘이면 비상
+		int n = CountOf(slotTen, SET_GODORI);
+		if (n == 3 && !IsGodori) AddEffect(22);
+		IsGodori = n == 3;
+		IsGodoriAlert = n == 2;
+		scoreGodori = IsGodori ? 5 : 0;
 
-		b = HasAll(slotFive, SET_HONGDAN);
-		if (b && !IsHongdan) AddEffect(19);
-		IsHongdan = b;
-		scoreHongdan = b ? 3 : 0;
-		IsHongdanAlert = !b && IsAlert(slotFive, SET_HONGDAN);
+		n = CountOf(slotFive, SET_HONGDAN);
+		if (n == 3 && !IsHongdan) AddEffect(19);
+		IsHongdan = n == 3;
+		IsHongdanAlert = n == 2;
+		scoreHongdan = IsHongdan ? 3 : 0;
 
-		b = HasAll(slotFive, SET_CHUNGDAN);
-		if (b && !IsChungdan) AddEffect(20);
-		IsChungdan = b;
-		scoreChungdan = b ? 3 : 0;
-		IsChungdanAlert = !b && IsAlert(slotFive, SET_CHUNGDAN);
+		n = CountOf(slotFive, SET_CHUNGDAN);
+		if (n == 3 && !IsChungdan) AddEffect(20);
+		IsChungdan = n == 3;
+		IsChungdanAlert = n == 2;
+		scoreChungdan = IsChungdan ? 3 : 0;
 
-		b = HasAll(slotFive, SET_CHODAN);
-		if (b && !IsChodan) AddEffect(21);
-		IsChodan = b;
-		scoreChodan = b ? 3 : 0;
-		IsChodanAlert = !b && IsAlert(slotFive, SET_CHODAN);
+		n = CountOf(slotFive, SET_CHODAN);
+		if (n == 3 && !IsChodan) AddEffect(21);
+		IsChodan = n == 3;
+		IsChodanAlert = n == 2;
+		scoreChodan = IsChodan ? 3 : 0;
 
 		int cnt10 = slotTen.GetCount();
 		score10 = cnt10 >= 5 ? cnt10 - 4 : 0;
@@ -637,7 +628,7 @@ public class CardPlayer : MonoBehaviour
 
 		totalScore = score20 + scoreGodori + scoreHongdan + scoreChungdan + scoreChodan + score10 + score5 + score1;
 
-		if (piCounter != null) piCounter.UpdateCounter(pi, slotOne.GetCountPosX(), slotOne.GetCountPosY());
+		piCounter.UpdateCounter(pi, slotOne.GetCountPosX(), slotOne.GetCountPosY());
 	}
 
 	void AddEffect(int _code)
@@ -646,21 +637,11 @@ public class CardPlayer : MonoBehaviour
 		if (!isEnemy) EffectManager.Instance.AddToPopList(_code);
 	}
 
-	static bool HasAll(Slot _slot, int[] _set)
-	{
-		foreach (int idx in _set) if (!_slot.CheckExistIndex(idx)) return false;
-		return true;
-	}
-
-	// 셋 중 둘을 가졌고 나머지 하나를 상대가 먹지 않았을 때
-	bool IsAlert(Slot _slot, int[] _set)
+	static int CountOf(Slot _slot, int[] _set)
 	{
 		int n = 0;
-		foreach (int idx in _set) {
-			if (_slot.CheckExistIndex(idx)) n++;
-			else if (other.slotTen.CheckExistIndex(idx) || other.slotFive.CheckExistIndex(idx) || other.slotOne.CheckExistIndex(idx)) return false;
-		}
-		return n == 2;
+		foreach (int idx in _set) if (_slot.CheckExistIndex(idx)) n++;
+		return n;
 	}
 
 	/// <summary>
@@ -728,6 +709,7 @@ public class CardPlayer : MonoBehaviour
 	public void ShowResultPop()
 	{
 		PM.IsUserWin = !isEnemy;
+		monthChongTong = other.monthChongTong = -1;	// 총통을 들고 계속 친 판도 점수로 끝난다
 		CheckState();
 		CalcMoney();
 		PopupManager.Instance.ShowResult(totalScore, currentMultiple, goCount, totalWinMoney);
@@ -756,13 +738,12 @@ public class CardPlayer : MonoBehaviour
 			SetTouchableHand(PM.IsUserTurn);
 			return;
 		}
-		if (slotHand.GetCount() <= 0) return;
 		PlayCard(PickCard());
 	}
 
 	/// <summary>
-	/// Level 1 plays the first card that takes something; higher levels weigh what each card takes,
-	/// and from level 3 also what it keeps from the other side.
+	/// Level 1 plays the first card that takes something; higher levels weigh what each card takes
+	/// and what it keeps from the other side's sets. Else a shake, a blank or the cheapest card.
 	/// </summary>
 	int PickCard()
 	{
@@ -770,11 +751,8 @@ public class CardPlayer : MonoBehaviour
 		int bestValue = int.MinValue;
 		foreach (GameObject obj in slotHand.cards) {
 			Card c = obj.GetComponent<Card>();
+			if (DataManager.miAILevel <= 1 && (c.Month == CardInfo.JOKER_MONTH || ground.CheckSameMonth(c.Month) > 0)) return c.Index;
 			int v = EvaluateCard(c);
-			if (DataManager.miAILevel <= 1) {
-				if (c.Month == CardInfo.JOKER_MONTH || (c.Index != CardInfo.BOMB_CARD_INDEX && ground.CheckSameMonth(c.Month) > 0)) return c.Index;
-				v = c.Index == CardInfo.BOMB_CARD_INDEX ? 1 : -CardValue(c.Index);
-			}
 			if (v > bestValue) {
 				bestValue = v;
 				best = c.Index;
@@ -827,8 +805,7 @@ public class CardPlayer : MonoBehaviour
 		default: v = CardInfo.SCORE[_idx] * 3; break;
 		}
 		if (_idx == CardInfo.C_KUKJIN) v = 9;
-		if (DataManager.miAILevel >= 2) v += SetBonus(this, _idx);
-		if (DataManager.miAILevel >= 3) v += SetBonus(other, _idx);
+		if (DataManager.miAILevel >= 2) v += SetBonus(this, _idx) + SetBonus(other, _idx);
 		return v;
 	}
 
@@ -838,10 +815,7 @@ public class CardPlayer : MonoBehaviour
 		int v = 0;
 		foreach (int[] set in new int[][] { SET_GODORI, SET_HONGDAN, SET_CHUNGDAN, SET_CHODAN }) {
 			if (System.Array.IndexOf(set, _idx) < 0) continue;
-			Slot s = set == SET_GODORI ? _p.slotTen : _p.slotFive;
-			int n = 0;
-			foreach (int i in set) if (s.CheckExistIndex(i)) n++;
-			v += n * 5;
+			v += CountOf(set == SET_GODORI ? _p.slotTen : _p.slotFive, set) * 5;
 		}
 		if (CardInfo.GetIsTwenty(_idx)) v += _p.slotTwenty.GetCount() * 5;
 		return v;

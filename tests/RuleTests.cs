@@ -258,6 +258,16 @@ public class RuleTests
 		Assert.Equal(junkPoints, User.slotOne.GetScore());
 	}
 
+	// A kukjin counted as double junk stays junk when it is stolen.
+	[Fact]
+	public void StolenKukjinStaysJunk()
+	{
+		Deal();
+		Enemy.slotOne.AddCard(Table.Lift(32), 0);
+		User.StealCard();
+		Assert.Equal("32", Table.Of(User.slotOne));
+	}
+
 	// Four of a month dealt to the user: stop wins 7 x stake at once, go plays on.
 	[Theory]
 	[InlineData("btnStop")]
