@@ -37,8 +37,7 @@ public class MainManager : MonoBehaviour {
     }
 
     void Start() {
-        if (!DataManager.isLoaded)
-            DataManager.Instance.Load();
+        DataManager.Instance.Load();
         // 지도를 열 때마다 날짜가 지난 부활을 반영한다.
         DataManager.Instance.CheckRevival();
 

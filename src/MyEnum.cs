@@ -84,6 +84,6 @@ public enum enumActionSlot
 	Idle, Add, Add32, AddWithEffect, AddWithEffectFromCenter, Arrange, CallFlip, CallMoveGetListToPlayer, CallNextTurnProcess
 }
 
-public enum enumNoticeAction { ok, cancel }
+public enum enumNoticeAction { }
 
 public enum MyAlign { Left, Center, Right }
