@@ -31,7 +31,7 @@ public static class Program
 		Settle();
 		PrintScreen();
 		string line;
-		while (!Quitted() && (line = Console.ReadLine()) != null)
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			line = line.Trim();
 			if (line.Length == 0) continue;
@@ -42,8 +42,6 @@ public static class Program
 	}
 
 	public static void Settle() { Engine.RunUntilIdle(60f); }
-
-	static bool Quitted() { return Engine.QuitRequested; }
 
 	// While the Loading scene runs, prints its loading text each time it changes.
 	static void ShowLoading()

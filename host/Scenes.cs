@@ -41,7 +41,8 @@ public static partial class Scenes
 
 	public static AudioClip BlankClip(string name) { return AudioClip.Create(name, 1, 1, 44100, false); }
 
-	// Fills every still-null GameObject/Text/SpriteRenderer/Sprite/AudioClip inspector field with a blank one.
+	// Fills every still-null GameObject/Text/SpriteRenderer/Sprite/AudioClip inspector field: a GameObject field with
+	// the child of its name when there is one, the rest with a blank one.
 	public static T Fill<T>(T c) where T : Component
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -50,7 +51,12 @@ public static partial class Scenes
 			object v = f.GetValue(c);
 			if (v is UnityEngine.Object o ? o != null : v != null) continue;
 			Type t = f.FieldType;
-			if (t == typeof(GameObject)) { GameObject go = Obj(f.Name, c.transform); if (f.Name.StartsWith("txt")) go.AddComponent<Text>(); f.SetValue(c, go); }
+			if (t == typeof(GameObject))
+			{
+				GameObject go = c.transform.Find(f.Name)?.gameObject;
+				if (go == null) { go = Obj(f.Name, c.transform); if (f.Name.StartsWith("txt")) go.AddComponent<Text>(); }
+				f.SetValue(c, go);
+			}
 			else if (t == typeof(Text)) f.SetValue(c, Label(f.Name, c.transform));
 			else if (t == typeof(SpriteRenderer)) f.SetValue(c, Obj(f.Name, c.transform).AddComponent<SpriteRenderer>());
 			else if (t == typeof(Sprite)) f.SetValue(c, Blank(f.Name));
@@ -77,7 +83,7 @@ public static partial class Scenes
 	// What the Loading scene makes once and keeps across scene loads (the camera here, the rest in their Awake).
 	public static void Persistent()
 	{
-		GameObject cam = Obj("Main Camera", null, 0, 0);
+		GameObject cam = Obj("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		UnityEngine.Object.DontDestroyOnLoad(cam);
@@ -123,15 +129,22 @@ public static partial class Scenes
 		GameObject g = Obj("BtnGoogle", null, 1.8f, 3.8f);
 		g.AddComponent<BoxCollider2D>();
 		g.AddComponent<BtnGoogle>().btnOn = Label("btnOn", g.transform, "구글 로그인").gameObject;
-		GameObject bar = Obj("LoadingBar", null, 0, -3);
-		Obj("progress", bar.transform);
-		LoadingBar lb = bar.AddComponent<LoadingBar>();
-		bar.SetActive(false);
+		LoadingBar lb = Bar(-3);
 		UIButton("BtnStart", null, () => lb.ChangeScene("Main"), 0, -2);
-		GameObject pop = Popup<PopCloud>("PopCloud", out PopCloud pc);
+		GameObject pop = Popup<PopCloud>("PopCloud", out PopCloud _);
 		Btn("BtnOk", pop.transform, "SelectLeft", -1, -2);
 		Btn("BtnCancel", pop.transform, "SelectRight", 1, -2);
 		UIButton("BtnCloud", null, () => pop.SetActive(true), -1.8f, 3.8f);
+	}
+
+	// A LoadingBar carries a scene's changes of scene (OnClick with a scene name); inactive until used.
+	static LoadingBar Bar(float y)
+	{
+		GameObject bar = Obj("LoadingBar", null, 0, y);
+		Obj("progress", bar.transform);
+		LoadingBar lb = bar.AddComponent<LoadingBar>();
+		bar.SetActive(false);
+		return lb;
 	}
 
 	// An inactive popup object with its component (fields filled) at the front.
@@ -167,9 +180,6 @@ public static partial class Scenes
 		hm.popCS = Popup<CSPopup>("CSPopup", out CSPopup cs);
 		UIButton("BtnCancel", cs.transform, cs.BtnCancel, 1, -2);
 		UIButton("BtnOk", cs.transform, cs.BtnOk, -1, -2);
-		GameObject ps = Popup<PopSavedGame>("PopSavedGame", out PopSavedGame psg);
-		Btn("BtnOk", ps.transform, "SelectLeft", -1, -2);
-		Btn("BtnCancel", ps.transform, "SelectRight", 1, -2);
 		UIButton("BtnLoad", go.transform, hm.BtnLoad, -1.5f, -3);
 		UIButton("BtnSave", go.transform, hm.BtnSave, 0, -3);
 		UIButton("BtnRank", go.transform, hm.BtnRank, 1.5f, -3);
@@ -189,7 +199,7 @@ public static partial class Scenes
 
 	public static void Main()
 	{
-		GameObject go = Obj("MainManager", null, 0, 0);
+		GameObject go = Obj("MainManager");
 		go.transform.position = new Vector3(0, 0, 10);
 		go.AddComponent<BoxCollider2D>().size = new Vector2(6, 10);
 		MainManager mm = go.AddComponent<MainManager>();
@@ -235,11 +245,8 @@ public static partial class Scenes
 		km.popSetting = set.gameObject;
 		(km.popPenalty = Obj("PopPenalty")).SetActive(false);
 
-		// The scene's buttons: a LoadingBar carries the scene changes (OnClick with a scene name).
-		GameObject bar = Obj("LoadingBar", null, 0, -4.2f);
-		Obj("progress", bar.transform);
-		LoadingBar lb = bar.AddComponent<LoadingBar>();
-		bar.SetActive(false);
+		// The scene's buttons.
+		LoadingBar lb = Bar(-4.2f);
 		UIButton("BtnHistory", null, () => lb.ChangeScene("History"), -1.6f, -4.6f);
 		UIButton("BtnSkill", null, () => lb.ChangeScene("Skill"), 0, -4.6f);
 		UIButton("BtnSetting", null, () => set.gameObject.SetActive(true), 1.6f, -4.6f);

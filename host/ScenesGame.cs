@@ -28,21 +28,20 @@ public static partial class Scenes
 		pm.objUserInfo = userInfo.gameObject;
 		pm.objEnemyInfo = enemyInfo.gameObject;
 		pm.txtStageMoney = enemyInfo.txtStageMoney;
-		pm.sprCards = Sprites("card", 52);	// 0..49, the bomb face at 51
-		pm.sprCharacter = Sprites("char", 2 * D.COUNT_LEVEL);	// by shown level, and two per portrait (HoguChar)
-		pm.sprSpecial = Sprites("special", (int)enumSpecial.total);
-		pm.sprUser = Sprites("user", GameText.grades.Length);
+		pm.sprCards = Blanks("card", 52);	// 0..49, the bomb face at 51
+		pm.sprCharacter = Blanks("char", 2 * D.COUNT_LEVEL);	// by shown level
+		pm.sprSpecial = Blanks("special", (int)enumSpecial.total);
+		pm.sprUser = Blanks("user", GameText.grades.Length);
 
 		Effects();
 		PopupManager popups = Popups();
 
 		GameObject bg = Obj("Background");
 		bg.transform.position = new Vector3(0, 0, 5);
-		bg.AddComponent<Background>();
 		BackControlGame bc = bg.AddComponent<BackControlGame>();
 		bc.objUI = Obj("bg", bg.transform);
 		bc.objUI.AddComponent<SpriteRenderer>();
-		bc.bgSprite = Sprites("bg", 5);
+		bc.bgSprite = Blanks("bg", 5);
 		Fill(bc);
 
 		SlideMenu menu = Menu();
@@ -67,15 +66,6 @@ public static partial class Scenes
 		Collider(Obj("BtnSkillMenu", null, 1.6f, 4.55f), 0.6f, 0.4f).AddComponent<BtnSkillMenu>();
 		Fill(Collider(Obj("BtnShare", null, -2.3f, 4.55f), 0.6f, 0.4f).AddComponent<BtnShare>());
 		Fill(Collider(Obj("BtnExit", null, -1.6f, 4.55f), 0.6f, 0.4f).AddComponent<BtnExit>());
-
-		EnemyChar ec = Obj("EnemyChar", null, 0, 3.5f).AddComponent<EnemyChar>();
-		ec.gameObject.AddComponent<Animator>();
-		ec.objChars = Renderers(ec.transform, "char", 4);
-		ec.gameObject.SetActive(false);
-		HoguChar hc = Obj("HoguChar", null, 0, 3.5f).AddComponent<HoguChar>();
-		hc.objChars = Renderers(hc.transform, "char", 2);
-		hc.gameObject.SetActive(false);
-		Obj("CameraShake").AddComponent<CameraShake>();
 	}
 
 	// The card prefab: children in the order of D.CHILD_*, marks hidden, a collider of the card's size.
@@ -85,15 +75,14 @@ public static partial class Scenes
 		go.tag = "Card";
 		Card card = go.AddComponent<Card>();
 		Collider(go, D.CARD_W, D.CARD_H);
-		int n = 1 + Mathf.Max(Mathf.Max(Mathf.Max(D.CHILD_SHADOW, D.CHILD_STATIC2), Mathf.Max(D.CHILD_FRONT, D.CHILD_BACK)),
-			Mathf.Max(Mathf.Max(D.CHILD_ENABLE, D.CHILD_STATIC1), Mathf.Max(D.CHILD_BOMB, D.CHILD_BELL)));
+		const int n = 8;	// D.CHILD_* are 0..7
 		string[] names = new string[n];
 		names[D.CHILD_SHADOW] = "shadow"; names[D.CHILD_STATIC2] = "static2"; names[D.CHILD_FRONT] = "front"; names[D.CHILD_BACK] = "back";
 		names[D.CHILD_ENABLE] = "enable"; names[D.CHILD_STATIC1] = "static1"; names[D.CHILD_BOMB] = "bomb"; names[D.CHILD_BELL] = "bell";
 		card.childs = new GameObject[n];
 		for (int i = 0; i < n; i++)
 		{
-			GameObject c = card.childs[i] = Obj(names[i] ?? "child" + i, go.transform);
+			GameObject c = card.childs[i] = Obj(names[i], go.transform);
 			bool flat = i == D.CHILD_SHADOW || i == D.CHILD_STATIC2 || i == D.CHILD_FRONT || i == D.CHILD_BACK;
 			(flat ? c : Obj("img", c.transform)).AddComponent<SpriteRenderer>();
 			c.SetActive(i == D.CHILD_FRONT || i == D.CHILD_BACK);
@@ -147,9 +136,7 @@ public static partial class Scenes
 		em.pop3Gwang.GetComponent<P3Gwang>().childs = Renderers(em.pop3Gwang.transform, "card", 3);
 		em.pop4Gwang = Pop<P4Gwang>("pop4Gwang", "사광 4점", t, 0, 0, "btnOk", "SelectLeft").gameObject;
 		em.pop4Gwang.GetComponent<P4Gwang>().childs = Renderers(em.pop4Gwang.transform, "card", 4);
-		P5Gwang.P4Gwang p5 = Pop<P5Gwang.P4Gwang>("pop5Gwang", "오광 15점", t, 0, 0, "btnOk", "SelectLeft");
-		p5.childs = p5.gameObject.AddComponent<P5Gwang>().childs = Renderers(p5.transform, "card", 5);
-		em.pop5Gwang = p5.gameObject;
+		em.pop5Gwang = Pop<P5Gwang.P4Gwang>("pop5Gwang", "오광 15점", t, 0, 0, "btnOk", "SelectLeft").gameObject;
 		em.popGodori = Pop<PSimple>("popGodori", "고도리 5점", t, 0, 0, "btnOk", "SelectLeft").gameObject;
 		em.popHongdan = Pop<PSimple>("popHongdan", "홍단 3점", t, 0, 0, "btnOk", "SelectLeft").gameObject;
 		em.popChungdan = Pop<PSimple>("popChungdan", "청단 3점", t, 0, 0, "btnOk", "SelectLeft").gameObject;
@@ -219,19 +206,12 @@ public static partial class Scenes
 			"btnBankruptExit", "SelectRight", "btnDetail", "SelectDetail");
 		r.btnMilgi = new GameObject[D.COUNT_MILGI_ADD + 1];
 		for (int i = 0; i < r.btnMilgi.Length; i++) r.btnMilgi[i] = Collider(Btn("btnMilgi" + i, r.transform, "SelectLeft", 1.4f, -2.2f), 1.2f, 0.5f);
-		r.btnOk = r.transform.Find("btnOk").gameObject;
-		r.btnContinue = r.transform.Find("btnContinue").gameObject;
-		r.btnExit = r.transform.Find("btnExit").gameObject;
-		r.btnBankruptExit = r.transform.Find("btnBankruptExit").gameObject;
 		r.objMarks = Objs(r.transform, "mark", 4);
 		r.objDetail = Detail(r.transform);
 		r.gameObject.AddComponent<AudioSource>();
 		pm.popResult = Fill(r).gameObject;
 		PopResultSpecial rs = Pop<PopResultSpecial>("popResultSpecial", "결과", t, 0, 0, "btnContinue", "SelectLeft", "btnExit", "SelectRight",
 			"btnBankruptExit", "SelectRight", "btnDetail", "SelectDetail");
-		rs.btnContinue = rs.transform.Find("btnContinue").gameObject;
-		rs.btnExit = rs.transform.Find("btnExit").gameObject;
-		rs.btnBankruptExit = rs.transform.Find("btnBankruptExit").gameObject;
 		rs.objMarks = Objs(rs.transform, "mark", 4);
 		rs.objDetail = Detail(rs.transform);
 		rs.gameObject.AddComponent<AudioSource>();
@@ -298,7 +278,7 @@ public static partial class Scenes
 	{
 		SlideMenu m = Obj("SlideMenu").AddComponent<SlideMenu>();
 		m.transform.position = new Vector3(0, -6.5f, Z_MENU);
-		GameObject guard = Collider(Obj("TouchGuardMenu", m.transform, 0, 4.4f), 20f, 20f);
+		GameObject guard = Collider(Obj("TouchGuardMenu", m.transform), 20f, 20f);
 		guard.transform.localPosition = new Vector3(0, 4.4f, 0.5f);
 		guard.AddComponent<TouchGuardMenu>();
 		guard.SetActive(false);
@@ -319,18 +299,18 @@ public static partial class Scenes
 	{
 		GameObject go = Obj(name);
 		go.transform.position = new Vector3(xOut, 0, Z_PANEL);
-		Text txtName = Label("txtName", go.transform, "", 0, 3.5f), txtMoney = Label("txtMoney", go.transform, "", 0, 3f);
-		GameObject[] groups = { Obj("objTwenty", go.transform, 0, 2), Obj("objTen", go.transform, 0, 1), Obj("objFive", go.transform, 0, 0), Obj("objOne", go.transform, 0, -1) };
+		// a group per kind with its card places (the panel finds card1, card2, ..); Fill wires the groups by name and adds txtName/txtMoney
+		string[] groups = { "objTwenty", "objTen", "objFive", "objOne" };
 		int[] counts = { 5, 10, 10, 30 };
 		for (int g = 0; g < 4; g++)
-			for (int i = 1; i <= counts[g]; i++) Obj("card" + i, groups[g].transform, -2 + 0.3f * (i - 1) % 4.2f, 0).AddComponent<SpriteRenderer>();
+		{
+			Transform grp = Obj(groups[g], go.transform, 0, 2 - g).transform;
+			for (int i = 1; i <= counts[g]; i++) Obj("card" + i, grp).AddComponent<SpriteRenderer>();
+		}
 		BtnMenu back = Collider(Obj(typeof(T) == typeof(UserPanel) ? "btnBackUser" : "btnBackEnemy", go.transform, 0, -3.5f), 1.2f, 0.5f).AddComponent<BtnMenu>();
 		back.menuType = enumMenu.Back;
 		back.childs = new GameObject[0];
-		T p = go.AddComponent<T>();
-		if (p is UserPanel u) { u.txtName = txtName.gameObject; u.txtMoney = txtMoney.gameObject; u.objTwenty = groups[0]; u.objTen = groups[1]; u.objFive = groups[2]; u.objOne = groups[3]; }
-		else if (p is EnemyPanel e) { e.txtName = txtName.gameObject; e.txtMoney = txtMoney.gameObject; e.objTwenty = groups[0]; e.objTen = groups[1]; e.objFive = groups[2]; e.objOne = groups[3]; }
-		return p;
+		return Fill(go.AddComponent<T>());
 	}
 
 	static GameObject Collider(GameObject go, float w, float h)
@@ -349,15 +329,8 @@ public static partial class Scenes
 
 	static GameObject[] Renderers(Transform parent, string prefix, int n)
 	{
-		GameObject[] a = new GameObject[n];
-		for (int i = 0; i < n; i++) (a[i] = Obj(prefix + i, parent, -0.9f * (n - 1) / 2f + 0.9f * i, 0.3f)).AddComponent<SpriteRenderer>();
-		return a;
-	}
-
-	static Sprite[] Sprites(string prefix, int n)
-	{
-		Sprite[] a = new Sprite[n];
-		for (int i = 0; i < n; i++) a[i] = Blank(prefix + i);
+		GameObject[] a = Objs(parent, prefix, n);
+		foreach (GameObject go in a) go.AddComponent<SpriteRenderer>();
 		return a;
 	}
 

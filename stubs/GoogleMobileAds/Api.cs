@@ -28,10 +28,9 @@ namespace GoogleMobileAds.Api
 			if (handler == null) return;
 			foreach (EventHandler<T> h in handler.GetInvocationList())
 			{
-				UnityEngine.Object o = h.Target as UnityEngine.Object;
-				if (h.Target is UnityEngine.Object && o == null) continue;
+				if (h.Target is UnityEngine.Object o && !o) continue;
 				try { h(sender, args); }
-				catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+				catch (Exception e) { Engine.LogException(e); }
 			}
 		}
 	}

@@ -128,7 +128,7 @@ namespace UnityEngine
 			activeScene = i;
 			suspend++;
 			try { scenes[i].build(); } finally { suspend--; }
-			if (suspend == 0) foreach (var g in all.ToArray()) RefreshOne(g);
+			foreach (var g in all.ToArray()) RefreshOne(g);
 		}
 
 		// ---- objects ----
@@ -247,7 +247,7 @@ namespace UnityEngine
 		{
 			if (!go || !go.activeInHierarchy) return;
 			var btn = go.GetComponent<UI.Button>();
-			if (btn != null) { try { btn.onClick.Invoke(); } catch (Exception e) { Debug.LogError(e.ToString()); } return; }
+			if (btn != null) { try { btn.onClick.Invoke(); } catch (Exception e) { LogException(e); } return; }
 			var mbs = go.GetComponents<MonoBehaviour>().Where(m => m.live).ToArray();
 			foreach (var name in new[] { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" })
 				foreach (var mb in mbs) if (!mb.IsDead) Call(mb, name);

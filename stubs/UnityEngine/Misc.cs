@@ -25,8 +25,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 720;
-		public static int height { get; set; } = 1280;
+		public static int width => 720;
+		public static int height => 1280;
 		public static bool fullScreen { get; set; } = true;
 	}
 
@@ -42,7 +42,7 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static string persistentDataPath { get; set; } = "data";
-		public static string identifier { get; set; } = "com.example.matgo";
+		public static string identifier => "com.example.matgo";
 		public static void Quit() => Engine.QuitRequested = true;
 		public static void OpenURL(string url) => Engine.Print("[open] " + url);
 	}
@@ -151,8 +151,7 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Rect rect;
-		public float pixelsPerUnit = 100f;
-		public Bounds bounds => new Bounds { size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0) };
+		public Bounds bounds => new Bounds { size = new Vector3(rect.width / 100f, rect.height / 100f, 0) };	// 100 pixels per unit
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect, name = texture?.name };
 	}
 
