@@ -202,6 +202,16 @@ public class RuleTests
 		Assert.Equal(0, Enemy.slotOne.GetCount());
 	}
 
+	// A joker dealt to the field goes to the player who starts, and a center card takes its place.
+	[Fact]
+	public void JokerOnTheFieldAtTheDealGoesToTheFirstPlayer()
+	{
+		Table.Deal(RoundTests.USER, RoundTests.ENEMY, "0 8 28 12 4 45 46 49", "47 " + RoundTests.CENTER);
+		Assert.Equal("49", Table.Of(User.slotOne));
+		Assert.Null(Table.FieldSlot(13));
+		Assert.Contains(47, Table.FieldSlot(12).GetAllIndex());
+	}
+
 	// Three of a month in hand and one on the field: all four, a junk, two blank cards, bomb x2. A blank card only flips.
 	[Fact]
 	public void BombTakesFourAndLeavesBlankCards()
