@@ -298,4 +298,23 @@ public class RuleTests
 		Assert.Contains("popResult/txtMoney: +700냥", screen);
 		Assert.Equal(10700L, DataManager.mlUserWealth);
 	}
+
+	// Four of a month dealt to the field: the user, who starts, may stop for the win or have the cards dealt again.
+	[Theory]
+	[InlineData("btnStop")]
+	[InlineData("btnDraw")]
+	public void ChongtongOnTheFieldStopsOrRedeals(string button)
+	{
+		string screen = Table.Deal("40 41 42 44 10 29 14 6 48 5", RoundTests.ENEMY, "0 1 2 3 8 28 12 4", RoundTests.CENTER);
+		Assert.Contains("PopupManager/popChongtongGround/", screen);
+		screen = Harness.Do("tap " + button);
+		if (button == "btnStop")
+		{
+			Assert.Contains("popResult/txtMoney: +700냥", screen);
+			return;
+		}
+		Assert.DoesNotContain("PopupManager/pop", screen);
+		Assert.Equal(-1, Pm.ground.CheckChongTong());
+		Assert.Equal(10, User.GetRemainCount());
+	}
 }
