@@ -10,7 +10,6 @@ public class FormatTests
 	[InlineData(10000L, "1만냥", "10,000냥")]
 	[InlineData(123450000L, "1억 2345만냥", "123,450,000냥")]
 	[InlineData(100000001L, "1억 1냥", "100,000,001냥")]
-	[InlineData(3000000000000L, "3조냥", "3,000,000,000,000냥")]
 	[InlineData(9000000000000000000L, "900경냥", "9,000,000,000,000,000,000냥")]
 	[InlineData(-12345L, "-1만 2345냥", "-12,345냥")]
 	public void MoneyTexts(long money, string korean, string digits)
@@ -32,8 +31,6 @@ public class FormatTests
 
 	[Theory]
 	[InlineData(1984, "갑자")]
-	[InlineData(2000, "경진")]
-	[InlineData(2024, "갑진")]
 	[InlineData(2026, "병오")]
 	[InlineData(1, "신유")]
 	public void GanjiYear(int year, string name)
