@@ -595,29 +595,10 @@ public class CardPlayer : MonoBehaviour
 		score20 = s20;
 
 		// 셋을 다 가지면 점수, 둘이면 비상
-		int n = CountOf(slotTen, SET_GODORI);
-		if (n == 3 && !IsGodori) AddEffect(22);
-		IsGodori = n == 3;
-		IsGodoriAlert = n == 2;
-		scoreGodori = IsGodori ? 5 : 0;
-
-		n = CountOf(slotFive, SET_HONGDAN);
-		if (n == 3 && !IsHongdan) AddEffect(19);
-		IsHongdan = n == 3;
-		IsHongdanAlert = n == 2;
-		scoreHongdan = IsHongdan ? 3 : 0;
-
-		n = CountOf(slotFive, SET_CHUNGDAN);
-		if (n == 3 && !IsChungdan) AddEffect(20);
-		IsChungdan = n == 3;
-		IsChungdanAlert = n == 2;
-		scoreChungdan = IsChungdan ? 3 : 0;
-
-		n = CountOf(slotFive, SET_CHODAN);
-		if (n == 3 && !IsChodan) AddEffect(21);
-		IsChodan = n == 3;
-		IsChodanAlert = n == 2;
-		scoreChodan = IsChodan ? 3 : 0;
+		(IsGodori, IsGodoriAlert, scoreGodori) = ScoreSet(slotTen, SET_GODORI, IsGodori, 22, 5);
+		(IsHongdan, IsHongdanAlert, scoreHongdan) = ScoreSet(slotFive, SET_HONGDAN, IsHongdan, 19, 3);
+		(IsChungdan, IsChungdanAlert, scoreChungdan) = ScoreSet(slotFive, SET_CHUNGDAN, IsChungdan, 20, 3);
+		(IsChodan, IsChodanAlert, scoreChodan) = ScoreSet(slotFive, SET_CHODAN, IsChodan, 21, 3);
 
 		int cnt10 = slotTen.GetCount();
 		score10 = cnt10 >= 5 ? cnt10 - 4 : 0;
@@ -629,6 +610,14 @@ public class CardPlayer : MonoBehaviour
 		totalScore = score20 + scoreGodori + scoreHongdan + scoreChungdan + scoreChodan + score10 + score5 + score1;
 
 		piCounter.UpdateCounter(pi, slotOne.GetCountPosX(), slotOne.GetCountPosY());
+	}
+
+	// 세트 하나: 새로 다 모으면 효과를 띄운다. (가졌는지, 비상인지, 점수)
+	(bool, bool, int) ScoreSet(Slot _slot, int[] _set, bool _had, int _effect, int _score)
+	{
+		int n = CountOf(_slot, _set);
+		if (n == 3 && !_had) AddEffect(_effect);
+		return (n == 3, n == 2, n == 3 ? _score : 0);
 	}
 
 	void AddEffect(int _code)
