@@ -566,8 +566,8 @@ public static class Scenes
 		guard.AddComponent<TouchGuardMenu>();
 		guard.SetActive(false);
 		m.objTouchGuard = guard;
-		enumMenu[] kinds = { enumMenu.Sound, enumMenu.Speed, enumMenu.Background, enumMenu.Item, enumMenu.Rank, enumMenu.Google, enumMenu.Share, enumMenu.Exit, enumMenu.Back };
-		int[] childs = { 2, 2, 5, 0, 0, 0, 0, 0, 0 };
+		enumMenu[] kinds = { enumMenu.Sound, enumMenu.Speed, enumMenu.Background, enumMenu.Item, enumMenu.Rank, enumMenu.Google, enumMenu.Share, enumMenu.Exit, enumMenu.Back, enumMenu.Update, enumMenu.MoreGames };
+		int[] childs = { 2, 2, 5, 0, 0, 0, 0, 0, 0, 0, 0 };
 		for (int i = 0; i < kinds.Length; i++)
 		{
 			BtnMenu b = Collider(Obj("BtnMenu" + kinds[i], m.transform, -1.6f + 0.8f * (i % 5), 0.4f - 0.8f * (i / 5)), 0.7f, 0.7f).AddComponent<BtnMenu>();
