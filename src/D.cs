@@ -132,7 +132,7 @@ public static class D
 	public static readonly int[] LEVEL_GROUP = {
 		0, 0, 0, 0,  1, 1, 1, 1, 1, 1,  2, 2, 2, 2, 2, 2,  3, 3, 3, 3, 3, 3,
 		4, 4, 4, 4, 4, 4,  5, 5, 5, 5,  6, 6, 6, 6 };
-	public static readonly int[] IDX_LEVELUP = { 4, 10, 16, 22, 28, 32 };
+	public static readonly int[] IDX_LEVELUP = { 5, 11, 17, 23, 29, 33 };
 	// voice set (0-2) per shown level (LEVEL_SHOW - 1) and per enumSpecial
 	public static readonly int[] NORMAL_VOICES = {
 		0, 1, 2, 0, 1, 2, 0, 1, 2, 0, 1, 2, 0, 1, 2, 0,

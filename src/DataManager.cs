@@ -1177,8 +1177,8 @@ public class DataManager
 	}
 
 	/// <summary>
-	/// Scans up to D.COUNT_LEVEL slots and skips any that hold -1. A slot left over from an earlier
-	/// longer list is read again, because SaveRevival never clears slots past the current count.
+	/// Scans up to D.COUNT_LEVEL slots and skips any that hold -1; SaveRevival sets -1 in the slots
+	/// past the current count.
 	/// </summary>
 	public void LoadRevival()
 	{
@@ -1214,6 +1214,8 @@ public class DataManager
 			PlayerPrefs.SetString("R_date" + i, revival.R_date);
 			i++;
 		}
+		for (; i < D.COUNT_LEVEL; i++)
+			PlayerPrefs.SetInt("R_level" + i, -1);
 	}
 
 	/// <summary>

@@ -47,6 +47,9 @@ public class MainManager : MonoBehaviour {
             _level.transform.parent = trMap;
             _level.transform.localPosition = GetLevelPosition(i);
             _level.GetComponent<Level>().SetProperties(i, DataManager.arrayState[i]);
+            // 진행 중인 레벨은 저장되지 않으므로 상태에서 되찾는다.
+            if (DataManager.arrayState[i] == enumState.play)
+                DataManager.curPlayLevel = i;
         }
 
         SnapTo(DataManager.curPlayLevel > 0 ? DataManager.curPlayLevel : DataManager.miUserLevel);
@@ -69,11 +72,12 @@ public class MainManager : MonoBehaviour {
             BgmManager.Instance.StopBGM();
     }
 
-    // 게임에서 돌아왔을 때 알릴 것을 띄우고 지운다.
+    // 게임에서 돌아왔을 때 알릴 것을 띄우고 지운다. 왕 등극 알림은 다시 시작할 때까지 남는다.
     private void ShowMainPop() {
         switch (DataManager.mainPopType) {
             case enumMainPopType.king:
-                popKing.SetActive(true);
+                DataManager.mbViewKingPop = true;
+                DataManager.Instance.Save();
                 break;
             case enumMainPopType.upgrade:
                 popGradeUp.SetActive(true);
@@ -89,6 +93,8 @@ public class MainManager : MonoBehaviour {
                 break;
         }
         DataManager.mainPopType = enumMainPopType.none;
+        if (DataManager.mbViewKingPop)
+            popKing.SetActive(true);
     }
 
     public void ShowStartPop(int _idx) {

@@ -36,16 +36,18 @@ public class MapTests
 	}
 
 	[Fact]
-	public void LevelTappedWhileAnotherIsInPlayGivesNotMulti()
+	public void LevelTappedWhileAnotherIsInPlayGivesNotMultiAfterRestart()
 	{
-		Harness.Start("Title");
-		DataManager.arrayState[2] = enumState.play;
-		DataManager.curPlayLevel = 2;
-		Harness.Do("tap BtnStart");
+		ToMain();
+		DataManager.arrayState[4] = enumState.play;
+		Dm.Save();
+		ToMain(Harness.Data);
 		string screen = Harness.Do("tap Level0");
 		Assert.False(Shown("PopStart"));
-		Assert.Contains("PopNotMulti/txtLevel: [레벨 3]", screen);
+		Assert.Contains("PopNotMulti/txtLevel: [레벨 5]", screen);
 		Assert.Equal(enumState.open, DataManager.arrayState[0]);
+		Harness.Do("tap PopNotMulti/BtnLeft");
+		Assert.Equal(-Harness.Find("Level4").transform.localPosition.y, Harness.Get<MainManager>().trMap.localPosition.y);
 	}
 
 	[Fact]
@@ -80,6 +82,13 @@ public class MapTests
 		bool bankrupt = type == enumMainPopType.bankrupt;
 		Assert.Equal(bankrupt, Harness.Printed.Contains("[toast] 개평 1만냥 수령!"));
 		Assert.Equal(bankrupt ? 10000 : 0, DataManager.mlUserWealth);
+		// only the king notice stays until its restart
+		ToMain(Harness.Data);
+		Assert.Equal(type == enumMainPopType.king, Shown(pop));
+		if (type != enumMainPopType.king) return;
+		Harness.Do("tap PopKing/BtnLeft");
+		ToMain(Harness.Data);
+		Assert.False(Shown(pop));
 	}
 
 	[Fact]
@@ -138,13 +147,24 @@ public class MapTests
 		string screen = Harness.Do("tap Level" + lv);
 		Assert.Contains("판돈 : 점 10000000냥", screen);
 		Assert.Contains(DataManager.mlAIMoney / 10000000 + "", "5000 7000 9000");
+		// played, it stays in play after a restart; a revival the king's restart cancelled never comes
+		Harness.Do("tap PopStart/BtnLeft");
+		Dm.Save();	// as the round's end does
+		ToMain(Harness.Data);
+		Assert.Equal(enumState.play, DataManager.arrayState[lv]);
+		Dm.ProcessEnemyBankrupt();
+		Dm.RestartFullGame();
+		PlayerPrefs.SetString("R_date0", DateTime.Now.AddMinutes(-1).ToBinary().ToString());
+		PlayerPrefs.Save();
+		ToMain(Harness.Data);
+		Assert.Equal(enumState.close, DataManager.arrayState[lv]);
 	}
 
 	// Beating a normal level: the next opens and the notice follows, only at the player's frontier.
 	[Theory]
-	[InlineData(3, 3, enumMainPopType.upgrade, true)]
+	[InlineData(10, 10, enumMainPopType.upgrade, true)]
 	[InlineData(5, 5, enumMainPopType.review, true)]
-	[InlineData(6, 6, enumMainPopType.none, true)]
+	[InlineData(9, 9, enumMainPopType.none, true)]
 	[InlineData(2, 8, enumMainPopType.none, false)]
 	[InlineData(D.COUNT_LEVEL - 1, D.COUNT_LEVEL - 2, enumMainPopType.king, false)]
 	[InlineData(D.COUNT_LEVEL - 1, D.COUNT_LEVEL - 1, enumMainPopType.none, false)]
@@ -157,11 +177,15 @@ public class MapTests
 		Assert.Equal(pop, DataManager.mainPopType);
 		Assert.Equal(Math.Max(level, userLevel), DataManager.miUserLevel);
 		if (level + 1 < D.COUNT_LEVEL) Assert.Equal(opens, DataManager.arrayState[level + 1] == enumState.open);
+		if (pop != enumMainPopType.upgrade) return;
+		string screen = Harness.Do("tap BtnStart");
+		Assert.Contains("PopGradeUp/txtBefore: 초보", screen);
+		Assert.Contains("PopGradeUp/txtAfter: 하수", screen);
 	}
 
 	// A special level settles after three rounds: a spirit win opens three levels, other results one.
 	[Theory]
-	[InlineData(enumSpecial.spirit, 2, 1, enumState.win, 3, enumMainPopType.upgrade)]
+	[InlineData(enumSpecial.spirit, 2, 1, enumState.win, 3, enumMainPopType.none)]
 	[InlineData(enumSpecial.barbarian, 2, 1, enumState.win, 1, enumMainPopType.none)]
 	[InlineData(enumSpecial.stupid, 1, 2, enumState.lose, 1, enumMainPopType.none)]
 	[InlineData(enumSpecial.spirit, 2, 2, enumState.lose, 1, enumMainPopType.none)]
@@ -181,7 +205,7 @@ public class MapTests
 		Assert.Equal(pop, DataManager.mainPopType);
 	}
 
-	// The tables the progress rules rest on: grades rise by one at IDX_LEVELUP, each grade's stake, no special
+	// The tables the progress rules rest on: grades rise by one at the level before IDX_LEVELUP, each grade's stake, no special
 	// level where OpenNextThree would run past the end, a special level shows its neighbour's number.
 	[Fact]
 	public void LevelTablesAgreeWithProgressRules()
@@ -191,7 +215,7 @@ public class MapTests
 		for (int i = 1; i < D.COUNT_LEVEL; i++)
 		{
 			int step = Dm.GetGradeByLevel(i) - Dm.GetGradeByLevel(i - 1);
-			Assert.Equal(step == 1, Dm.CheckLevelUp(i));
+			Assert.Equal(step == 1, Dm.CheckLevelUp(i + 1));
 			Assert.InRange(step, 0, 1);
 			if (D.LEVEL_TYPE[i] == enumType.special)
 			{
