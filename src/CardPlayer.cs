@@ -569,7 +569,8 @@ public class CardPlayer : MonoBehaviour
 		}
 		// 열끗으로 점수가 나거나 멍박을 노릴 만하면 열끗으로 둔다.
 		if (slotTen.GetCount() >= 5) return true;
-		Move32ToPi();
+		// 열끗 자리로 가는 카드가 내려앉은 뒤에 옮긴다.
+		Invoke("Move32ToPi", 1.0f);
 		return false;
 	}
 

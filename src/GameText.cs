@@ -26,8 +26,8 @@ public static class GameText
 	public static readonly string[] specialWealth = { "헤아릴 수 없음", "0냥", "999억 9999만냥" };
 	public static readonly string[] specialMission = { "세 판 중 더 많이 이기시오", "세 판을 버티시오", "세 판 동안 최대한 따시오" };
 	public static readonly string[] specialMissionDetail = {
-		"돈은 오가지 않소.\n이기면 다음 세 곳이 한꺼번에 열리오.",
-		"이겨도 얻는 돈이 없고\n지면 가진 돈을 잃소.",
+		"져도 잃는 돈이 없고\n이기면 다음 세 곳이 한꺼번에 열리오.",
+		"이기면 딴 돈을 가져가고\n지면 가진 돈을 잃소.",
 		"져도 잃는 돈이 없고\n이기면 딴 돈을 모두 가져가오."
 	};
 	public static readonly string[] specialLabel = { "전적", "남은 판", "남은 판" };

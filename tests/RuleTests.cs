@@ -251,21 +251,32 @@ public class RuleTests
 		Assert.Equal(1 << shakes, User.multiShake);
 	}
 
-	// Kukjin (32) taken as a ten may be kept or turned into a double junk.
+	// Kukjin (32) taken as a ten may be kept or turned into a double junk; in auto play it is moved once it has landed.
 	[Theory]
 	[InlineData("btnPi", "32 34", "", 3)]
 	[InlineData("btnTen", "34", "32", 1)]
+	[InlineData(null, "32 34", "", 3)]
 	public void KukjinIsAskedTenOrDoubleJunk(string button, string junk, string tens, int junkPoints)
 	{
 		Deal();
+		if (button == null)
+		{
+			Table.Bury(RoundTests.USER);
+			DataManager.mfSpeed = D.LEAN_SPEED[0];	// the slow setting: the card is still on its way at the turn check
+		}
 		Table.Hand(User, "32");
 		Table.Field("34");
-		Harness.Do("card 32");
-		Assert.NotNull(Harness.Find("popSelect32"));
-		Table.Turn("tap " + button);
+		if (button == null) Table.Turn("tap BtnAuto");
+		else
+		{
+			Harness.Do("card 32");
+			Assert.NotNull(Harness.Find("popSelect32"));
+			Table.Turn("tap " + button);
+		}
 		Assert.Equal(junk, Table.Of(User.slotOne));
 		Assert.Equal(tens, Table.Of(User.slotTen));
 		Assert.Equal(junkPoints, User.slotOne.GetScore());
+		Assert.Empty(Engine.Errors);
 	}
 
 	// A kukjin counted as double junk stays junk when it is stolen.

@@ -36,11 +36,15 @@ public class SpecialTests
 	public void SpiritRoundIsCountedAndTheNextIsDealt()
 	{
 		string screen = Deal(enumSpecial.spirit);
+		long wealth = DataManager.mlUserWealth;
 		Assert.Contains("EnemyInfo/txtStageMoney: 점1000냥", screen);
 		PlayToEight();
 		Assert.True(Shown("popGoStopSpecial") && !Shown("popGoStopUser"));
 		screen = Harness.Do("tap btnStop");
 		Assert.Contains("popResultSpecial/txtMoney: 1승 0패", screen);
+		// the win is paid, so the mission text doesn't say that no money moves
+		Assert.True(DataManager.mlUserWealth > wealth);
+		Assert.DoesNotContain("돈은 오가지 않", GameText.specialMissionDetail[(int)enumSpecial.spirit]);
 		Assert.Equal(1, DataManager.countSpecialWin);
 		Assert.True(Shown("btnContinue") && !Shown("btnBankruptExit"));
 		Assert.Equal(enumState.play, DataManager.arrayState[SP]);
@@ -71,10 +75,14 @@ public class SpecialTests
 	public void BarbarianStopsTheUserAtSeven()
 	{
 		Deal(enumSpecial.barbarian);
+		long wealth = DataManager.mlUserWealth;
 		string screen = PlayToEight();
 		Assert.False(Shown("popGoStopUser") || Shown("popGoStopSpecial"));
 		Assert.True(Pm.IsUserWin);
 		Assert.Contains("popResultSpecial/txtMoney: - 0냥", screen);
+		// the popup shows no loss, and the win is paid: the mission text doesn't say a win earns nothing
+		Assert.True(DataManager.mlUserWealth > wealth);
+		Assert.DoesNotContain("얻는 돈이 없", GameText.specialMissionDetail[(int)enumSpecial.barbarian]);
 		Assert.Equal(0, Pm.user.goCount);
 	}
 
