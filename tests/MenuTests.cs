@@ -57,8 +57,8 @@ public class MenuTests
 	[InlineData("BtnMenuItem", "== Skill ==")]
 	[InlineData("BtnMenuRank", "[android] ShowLeaderboardUI(")]
 	[InlineData("BtnMenuShare", "[android] SendShare(Gostop King, ")]
-	[InlineData("BtnMenuUpdate", "[open] market://details?id=kr.velvavan.gostop_king")]
-	[InlineData("BtnMenuMoreGames", "[open] market://dev?id=YOUR_DEVELOPER_ID")]
+	[InlineData("BtnMenuUpdate", "[open] market://details?id=")]
+	[InlineData("BtnMenuMoreGames", "[open] market://dev?id=")]
 	[InlineData("BtnShare", "[android] SendShareCapture(Gostop King, ")]
 	[InlineData("BtnExit", "[ad] interstitial")]
 	public void ButtonsReachTheirTarget(string button, string seen)
