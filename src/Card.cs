@@ -129,14 +129,13 @@ public class Card : MonoBehaviour
 
     public void SetAngle(float _angle)
     {
-        // localRotation.x and y are quaternion parts, not angles, and Rotate adds to the current
-        // rotation, so this is a relative turn.
-        myTrans.Rotate(new Vector3(myTrans.localRotation.x, myTrans.localRotation.y, _angle));
+        // Rotate adds to the current rotation, so this is a relative turn about z.
+        myTrans.Rotate(new Vector3(0, 0, _angle));
     }
 
     public void ResetAngle()
     {
-        myTrans.Rotate(new Vector3(myTrans.localRotation.x, myTrans.localRotation.y, 0));
+        myTrans.localEulerAngles = new Vector3(myTrans.localEulerAngles.x, myTrans.localEulerAngles.y, 0);
     }
 
     public void ResetRotation()

@@ -76,6 +76,7 @@ public class CardForPop : MonoBehaviour {
             return;
         }
         this.transform.localScale = scaleOrigin;
+        this.Touchable = false;
         // Tapping sends the card to the user's spot. The callback to cbTarget follows once the
         // move finishes.
         targetPosition = new Vector3(0f, posUserMoveY, this.transform.localPosition.z);

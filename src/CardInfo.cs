@@ -99,7 +99,7 @@ public class CardInfo
 	};
 
 	public static int[] JOKERS = new int[] {
-		48,49,50
+		48,49
 	};
 
 	public static int[] DOUBLES = new int[]{		//국화쌍피, 오동쌍피, 비쌍피

@@ -546,12 +546,12 @@ public class Slot : MonoBehaviour {
             Card c = card.GetComponent<Card>();
             if (c.Month == _month) {
                 ret = card;
-                // Returns straight after Remove, so the loop never advances over the changed list;
-                // that return also skips ResetMonth.
+                // Leaves the loop straight after Remove, so it never advances over the changed list;
+                // ResetMonth still runs.
                 cards.Remove(card);
 
                 ArrangeCardsNoNext();
-                return ret;
+                break;
             }
         }
 

@@ -198,6 +198,24 @@ public class RoundTests
 		Assert.Contains("Level1(open)", screen);
 	}
 
+	class Picks : MonoBehaviour { public int count; void Picked(int order) { count++; } }
+
+	// The pick of who moves first: a card tapped again on its way answers once.
+	[Fact]
+	public void PickedCardAnswersOnce()
+	{
+		Harness.Start("Title");
+		Picks picks = new GameObject("owner").AddComponent<Picks>();
+		CardForPop card = new GameObject("pick").AddComponent<CardForPop>();
+		card.cbTarget = picks.gameObject;
+		card.cbMethod = "Picked";
+		card.Touchable = true;
+		Engine.Tap(card.gameObject);
+		Engine.Tap(card.gameObject);
+		Program.Settle();
+		Assert.Equal(1, picks.count);
+	}
+
 	[Fact]
 	public void UserBankruptGoesToTheMapAndGetsAHandout()
 	{

@@ -212,6 +212,22 @@ public class RuleTests
 		Assert.Contains(47, Table.FieldSlot(12).GetAllIndex());
 	}
 
+	// The jokers are the month-13 cards; a field place emptied by month forgets its month; a tilted card turns back.
+	[Fact]
+	public void JokersEmptiedPlaceAndTiltedCard()
+	{
+		Assert.Equal(Enumerable.Range(0, CardInfo.TOTAL_CARDS).Where(CardInfo.GetIsJoker), CardInfo.JOKERS);
+		Deal();
+		Slot place = Table.FieldSlot(2);
+		Assert.Equal(4, place.PopCardByMonth(2).GetComponent<Card>().Index);
+		Assert.Equal(0, place.Month);
+		Card card = Table.Lift(34).GetComponent<Card>();
+		Vector3 angles = card.transform.localEulerAngles;
+		card.SetAngle(30);
+		card.ResetAngle();
+		Assert.Equal(angles, card.transform.localEulerAngles);
+	}
+
 	// Three of a month in hand and one on the field: all four, a junk, two blank cards, bomb x2. A blank card only flips.
 	[Fact]
 	public void BombTakesFourAndLeavesBlankCards()
