@@ -25,22 +25,22 @@ public class AbPopup : MonoBehaviour {
 
     void Awake() {
         this.scaleOrigin = objPanel.transform.localScale;
-        // The z component takes scaleOrigin.y, and y is 0 so the panel starts squashed vertically.
-        this.scaleSmall = new Vector3(this.scaleOrigin.x, 0, this.scaleOrigin.y);
+        // y is 0 so the panel starts squashed vertically.
+        this.scaleSmall = new Vector3(this.scaleOrigin.x, 0, this.scaleOrigin.z);
     }
 
     void OnEnable() {
         SoundManager.Instance.PlayEffect(enumEffect.popup);
         objPanel.transform.localScale = scaleSmall;
         // Children are shown only after the grow finishes.
-        LeanTween.scale(gameObject, scaleOrigin, TIME_SCALE).setEase(LeanTweenType.easeInExpo).setOnComplete(ShowChild);
+        LeanTween.scale(objPanel, scaleOrigin, TIME_SCALE).setEase(LeanTweenType.easeInExpo).setOnComplete(ShowChild);
     }
 
     void ProcessDisable() {
         if (hideOnClick) {
             HideChild();
             // Hides all children but the panel first, then disables the object once shrunk.
-            LeanTween.scale(gameObject, scaleSmall, TIME_SCALE).setEase(LeanTweenType.easeInExpo).setOnComplete(MakeDisable);
+            LeanTween.scale(objPanel, scaleSmall, TIME_SCALE).setEase(LeanTweenType.easeInExpo).setOnComplete(MakeDisable);
         }
     }
 

@@ -55,6 +55,7 @@ public class BackControlGame : MonoBehaviour
 	{
 		isStart = true;
 		startTime = Time.time;
+		mfElapsedTime = 0;
 	}
 
 	//Fade Out

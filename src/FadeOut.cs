@@ -41,6 +41,7 @@ public class FadeOut : MonoBehaviour
 	{
 		isStart = true;
 		startTime = Time.time;
+		mfElapsedTime = 0;
 	}
 
 	//Fade Out

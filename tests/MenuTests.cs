@@ -131,4 +131,36 @@ public class MenuTests
 		Assert.Contains("*", screen.Split('\n').Last(l => l.StartsWith("your hand")).Substring(40));
 		Assert.Empty(Engine.Errors);
 	}
+
+	// A grow-in popup grows its panel, not itself, and flattens it again on a button; a fade runs again on reuse.
+	[Fact]
+	public void PopupGrowsItsPanelAndAFadeRunsAgain()
+	{
+		Harness.Start("Title");
+		GameObject root = new GameObject("pop");
+		root.SetActive(false);
+		AbPopup pop = root.AddComponent<AbPopup>();
+		pop.objPanel = new GameObject("panel");
+		pop.objPanel.transform.parent = root.transform;
+		pop.objPanel.transform.localScale = new Vector3(2, 3, 1);
+		root.SetActive(true);
+		Program.Settle();
+		Assert.Equal(3, pop.objPanel.transform.localScale.y);
+		Assert.Equal(1, root.transform.localScale.x);
+		pop.SelectLeft();
+		Program.Settle();
+		Assert.False(root.activeSelf);
+		Assert.Equal(0, pop.objPanel.transform.localScale.y);
+
+		GameObject go = new GameObject("fade");
+		go.AddComponent<SpriteRenderer>();
+		FadeOut fade = go.AddComponent<FadeOut>();
+		fade.StartFadeOut();
+		Program.Command("wait 1");
+		Assert.False(go.activeSelf);
+		go.SetActive(true);
+		fade.StartFadeOut();
+		Engine.Frame();
+		Assert.True(go.activeSelf);
+	}
 }
