@@ -50,6 +50,8 @@ public class CSPopup : MonoBehaviour
 		// The local count is shown beside the one read from the page, so the player can compare
 		// them before restoring.
 		txtKingLocal.text = string.Format("맞고왕 등극 총 {0}회", DataManager.miRestartCount);
+		// -1 until the page is read and holds this player's count; OK restores nothing meanwhile.
+		miRecoveryNumber = -1;
 		StartCoroutine(GetRecoveryInfo());
 	}
 
@@ -69,8 +71,10 @@ public class CSPopup : MonoBehaviour
 	{
 		SoundManager.Instance.PlayEffect(enumEffect.btn);
 		//복원하기
-		DataManager.miRestartCount = miRecoveryNumber;
-		DataManager.Instance.Save();
+		if (miRecoveryNumber != -1) {
+			DataManager.miRestartCount = miRecoveryNumber;
+			DataManager.Instance.Save();
+		}
 		this.gameObject.SetActive(false);
 	}
 
@@ -92,8 +96,10 @@ public class CSPopup : MonoBehaviour
 			} else {
 				SetText();
 			}
+			www.Dispose();
 		} else {
 			txtQuestion.text = "인터넷 연결을 확인해 주세요.";
+			www.Dispose();
 			yield break;
 		}
 	}

@@ -18,9 +18,12 @@ public class PopCloud : BasePopMain {
     public override void SelectLeft() {
         base.SelectLeft();
 
-        // Restores only wealth; the Title scene is reloaded so the new value is read.
-        DataManager.mlUserWealth = mlSavedWealth;
-        DataManager.Instance.Save();
+        // Restores only wealth, and only a score that was found; the Title scene is reloaded so the
+        // new value is read.
+        if (mlSavedWealth > 0) {
+            DataManager.mlUserWealth = mlSavedWealth;
+            DataManager.Instance.Save();
+        }
         SceneManager.LoadScene("Title");
 
     }
@@ -32,6 +35,7 @@ public class PopCloud : BasePopMain {
 
     public override void InitEnable() {
         // ResetText is called back with the saved score; until then a waiting message is shown.
+        mlSavedWealth = 0;
         MyGoogle.Instance.LoadUserScore(this.gameObject, "ResetText", "YOUR_LEADERBOARD_ID");
 
         txtSubTitle.text = "잠시 만 기다려 주시오";
@@ -44,7 +48,7 @@ public class PopCloud : BasePopMain {
     public void ResetText(long _score) {
 
         // A score of 0 or below is taken as nothing saved or no connection, and SelectLeft then
-        // restores the default 0.
+        // keeps the local wealth.
         if(_score > 0) {
             mlSavedWealth = _score;
             txtSubTitle.text = "미안하외다\n재산 밖에는 되찾지 못하였소";

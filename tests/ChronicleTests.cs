@@ -123,7 +123,8 @@ public class ChronicleTests
 		Harness.Start("Title");
 		string screen = Harness.Do("tap BtnCloud");
 		Assert.Contains("PopCloud/txtSubTitle: 찾을 재산이 없거나, 연통이 닿지 않았소.", screen);
-		Harness.Do("tap PopCloud/BtnCancel");
+		Harness.Do("tap PopCloud/BtnOk");
+		Assert.Equal(10000, DataManager.mlUserWealth);
 		Harness.Do("tap BtnGoogle");
 		Dm.AddUserMoney(50000);
 		Harness.Do("tap BtnStart");
@@ -214,8 +215,8 @@ public class ChronicleTests
 			Assert.Contains("CSPopup/txtPlayerID: 사용자 : G10000000000000000001", screen);
 			Assert.Contains("CSPopup/txtKingLocal: 맞고왕 등극 총 0회", screen);
 			Assert.Contains("CSPopup/txtQuestion: " + question, screen);
-			if (count < 0) return;
-			Assert.Contains("CSPopup/txtKing: 맞고왕 등극 총 " + count + "회", screen);
+			if (count < 0) { DataManager.miRestartCount = count = 2; Dm.Save(); }	// nothing to restore: OK keeps it
+			else Assert.Contains("CSPopup/txtKing: 맞고왕 등극 총 " + count + "회", screen);
 			Harness.Do("tap CSPopup/BtnOk");
 			Assert.Null(Harness.Find("CSPopup"));
 			Harness.Start("Title", data: Harness.Data);

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 		readonly Task<byte[]> task;
@@ -30,5 +30,6 @@ namespace UnityEngine
 		public string error => !task.IsCompleted ? null : task.IsFaulted ? task.Exception.InnerException.Message : task.IsCanceled ? "timeout" : null;
 		public byte[] bytes => task.IsCompletedSuccessfully ? task.Result : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);
+		public void Dispose() { if (task.IsCompleted) task.Dispose(); }
 	}
 }
