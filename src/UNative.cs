@@ -29,12 +29,10 @@ public class UNative : MonoBehaviour
 	class PositiveButtonListner : AndroidJavaProxy
 	{
 		public PositiveButtonListner(UNative d) : base("android.content.DialogInterface$OnClickListener") {}
+		// Runs on the Android UI thread, where no engine call may be made; Update makes the call.
 		public void onClick(AndroidJavaObject obj, int value) 
 		{
-			if (null != objCallbackTarget) 
-			{
-				objCallbackTarget.SendMessage(strCallbackMethod);
-			}
+			positivePressed = true;
 		}
 	}	
 
@@ -48,6 +46,7 @@ public class UNative : MonoBehaviour
 
 	static GameObject objCallbackTarget;
 	static string strCallbackMethod;
+	static volatile bool positivePressed;
 
 	void Awake()
 	{
@@ -63,6 +62,18 @@ public class UNative : MonoBehaviour
 
 		DontDestroyOnLoad( this.gameObject );
 	}	
+
+	void Update()
+	{
+		if (positivePressed)
+		{
+			positivePressed = false;
+			if (null != objCallbackTarget) 
+			{
+				objCallbackTarget.SendMessage(strCallbackMethod);
+			}
+		}
+	}
 	const string WRITE_EXTERNAL_STORAGE = "android.permission.WRITE_EXTERNAL_STORAGE";
 
 	public const int DURATION_SHORT = 0;
