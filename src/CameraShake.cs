@@ -23,6 +23,7 @@ public class CameraShake : MonoBehaviour
     public void StartShake(float _time)
     {
         shake = _time;
+        CancelInvoke("Shake");
 
         // Repeats every 0.01 s, but shake drops by real frame time, so 0.5 with decreaseFactor 1
         // lasts about half a second.

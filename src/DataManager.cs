@@ -1518,8 +1518,8 @@ public class DataManager
 	public static long tempMoneyForMilgi = 0;
 
 	/// <summary>
-	/// Only whole minutes are added. beginTime moves forward only when at least one minute has
-	/// passed, so shorter stretches between saves carry over and are not lost.
+	/// Only whole minutes are added. beginTime moves forward by the minutes added, so the part of a
+	/// minute left over carries over and is not lost.
 	/// </summary>
 	public void UpdateTotalPlayTimeMinutes()
 	{
@@ -1527,7 +1527,7 @@ public class DataManager
 		if (minutes > 0)
 		{
 			this.totalPlayTimeMinutes += minutes;
-			this.beginTime = System.DateTime.UtcNow;
+			this.beginTime = this.beginTime.AddMinutes(minutes);
 		}
 	}
 

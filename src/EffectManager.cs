@@ -700,12 +700,13 @@ public class EffectManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each call restarts the countdown at _time and registers another repeating Shake; Shake
-	/// cancels all of them once the countdown reaches zero. With shakeAmount 0.025 the camera
-	/// jitters up to 0.025 units from originalPos in any direction.
+	/// Each call restarts the countdown at _time and the one repeating Shake, which cancels itself
+	/// once the countdown reaches zero. With shakeAmount 0.025 the camera jitters up to 0.025 units
+	/// from originalPos in any direction.
 	/// </summary>
 	public void StartShake(float _time){
 		shake = _time;
+		CancelInvoke ("Shake");
 		InvokeRepeating ("Shake", 0, 0.01f);
 	}
 

@@ -12,6 +12,7 @@ public class PiCounter : MonoBehaviour
 	{
 		objBox.SetActive(false);
 		txtCount.SetActive(false);
+		curCount = 0;
 	}
 	/// <summary>
 	/// Skips any work when the score is unchanged; zero or less hides the box and text.

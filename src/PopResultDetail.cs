@@ -172,9 +172,8 @@ public class PopResultDetail : BasePop
             if (PlayManager.Instance.enemy.multiNagari > 1)
                 _sb.Append("나가리" + PlayManager.Instance.enemy.multiNagari + "배 ");
 
-            // This line reads the user's restart multiplier even in the opponent branch.
-            if (PlayManager.Instance.user.multiMilgi > 1)
-                _sb.Append("밀기" + PlayManager.Instance.user.multiMilgi + "배 ");
+            if (PlayManager.Instance.enemy.multiMilgi > 1)
+                _sb.Append("밀기" + PlayManager.Instance.enemy.multiMilgi + "배 ");
         }
         return _sb.ToString();
     }
