@@ -331,7 +331,7 @@ public class CardPlayer : MonoBehaviour
 		}
 
 		for (int i = 0; i < 2; i++) {
-			GameObject blank = (GameObject)Instantiate(PM.pfCard, slotHand.GetPosition(), Quaternion.identity);
+			GameObject blank = Instantiate(PM.pfCard, slotHand.GetPosition(), Quaternion.identity);
 			Card bc = blank.GetComponent<Card>();
 			bc.SetProperties(CardFactory.Instance().MakeBlankCardData());
 			bc.ResetOrder(D.SORT_ORDER_HAND);

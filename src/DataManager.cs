@@ -539,7 +539,7 @@ public class DataManager
 			case enumSpecial.spirit:
 				break;
 			case enumSpecial.barbarian:
-				mlAIMoney = (int)0;
+				mlAIMoney = 0;
 				break;
 			case enumSpecial.stupid:
 				mlAIMoney = 99999999999;

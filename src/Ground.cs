@@ -26,7 +26,7 @@ public class Ground : MonoBehaviour
 		listTemp = new ArrayList();
 
 		for (int i = 0; i < D.BASIC_CARD_KIND; i++) {
-			var slot = (GameObject)Instantiate(pfSlot, new Vector3(D.POS_FIELD_X[i], D.POS_FIELD_Y[i], 0), Quaternion.identity);
+			var slot = Instantiate(pfSlot, new Vector3(D.POS_FIELD_X[i], D.POS_FIELD_Y[i], 0), Quaternion.identity);
 			slot.transform.parent = transform;
 			var _slot = slot.GetComponent<Slot>();
 			// One slot per card month, laid out at the fixed field positions.

@@ -42,7 +42,7 @@ public class MainManager : MonoBehaviour {
         DataManager.Instance.CheckRevival();
 
         for (int i = 0; i < D.COUNT_LEVEL; i++) {
-            GameObject _level = (GameObject)Instantiate(pfLevel, Vector3.zero, Quaternion.identity);
+            GameObject _level = Instantiate(pfLevel, Vector3.zero, Quaternion.identity);
             _level.name = "Level" + i;
             _level.transform.parent = trMap;
             _level.transform.localPosition = GetLevelPosition(i);

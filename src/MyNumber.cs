@@ -41,7 +41,7 @@ public class MyNumber : MonoBehaviour
         
         for (int i = 0; i < strNum.Length; i++)
         {
-            GameObject objNum = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/numObj"), Vector3.zero, Quaternion.identity);
+            GameObject objNum = Instantiate(Resources.Load<GameObject>("Prefabs/Common/numObj"), Vector3.zero, Quaternion.identity);
             SpriteRenderer sprRendNum = objNum.GetComponent<SpriteRenderer>();
             // Each character must be a digit 0-9, so _num should not be negative. Sprites under
             // imgPath must be ordered so that index equals digit.

@@ -284,7 +284,7 @@ public class PlayManager : MonoBehaviour {
         foreach (S_Card data in cardData) {
             // Each card sits a little higher than the one before. Their sort order rises in the
             // same order, so the last card created is drawn on top.
-            GameObject card = (GameObject)Instantiate (pfCard, new Vector3 (D.POS_CENTER_X, 5.6f + (nCount * D.INT_CENTER_Y), 0), Quaternion.identity);
+            GameObject card = Instantiate (pfCard, new Vector3 (D.POS_CENTER_X, 5.6f + (nCount * D.INT_CENTER_Y), 0), Quaternion.identity);
 			Card script = card.GetComponent<Card> ();
 			script.SetProperties(data);
 			script.ResetOrder(D.SORT_ORDER_GROUND + nCount);
@@ -568,10 +568,10 @@ public class PlayManager : MonoBehaviour {
 
     private void SendBonusToUser(int _idx)
     {
-        S_Card cardData = new S_Card(_idx, CardInfo.MONTH[_idx], CardInfo.KIND[_idx], CardInfo.SCORE[_idx]);
-        GameObject card = (GameObject)Instantiate (pfCard, new Vector3 (D.POS_GIFT_X, D.POS_GIFT_Y, 0f), Quaternion.identity);
+        S_Card data = new S_Card(_idx, CardInfo.MONTH[_idx], CardInfo.KIND[_idx], CardInfo.SCORE[_idx]);
+        GameObject card = Instantiate (pfCard, new Vector3 (D.POS_GIFT_X, D.POS_GIFT_Y, 0f), Quaternion.identity);
         Card script = card.GetComponent<Card>();
-		script.SetProperties(cardData);
+		script.SetProperties(data);
 		script.ResetOrder(D.SORT_ORDER_GROUND);
         card.transform.localScale = new Vector3(D.SCALE_FIELD, D.SCALE_FIELD, card.transform.localScale.z);
         card.transform.parent = transform;
