@@ -94,6 +94,6 @@ public class CardFactory
     //폭탄카드 사용 시 나오는 카드 데이터
     public S_Card MakeBlankCardData() 
     {
-        return new S_Card(CardInfo.BOMB_CARD_INDEX, 99, 99, 99);
+        return new S_Card(CardInfo.BOMB_CARD_INDEX, CardInfo.C_BLANK, CardInfo.C_BLANK, CardInfo.C_BLANK);
     }
 }

@@ -145,7 +145,7 @@ public class CardInfo
 	}
 
 	public static bool GetIsChodan(int i){
-		return i == JOKER_MONTH||i ==17||i ==25?true:false;
+		return i == 13||i ==17||i ==25?true:false;
 	}
 
 	public static bool GetIsDouble(int i){

@@ -286,7 +286,7 @@ public class DataManager
 		{
 			// A missing key reads as state 0 and character 3.
 			arrayState[i] = (enumState)PlayerPrefs.GetInt("arrayState" + i, 0);
-			arrayChar[i] = (enumSpecial)PlayerPrefs.GetInt("arrayChar" + i, 3);
+			arrayChar[i] = (enumSpecial)PlayerPrefs.GetInt("arrayChar" + i, (int)enumSpecial.none);
 		}
 	}
 
@@ -1275,7 +1275,7 @@ public class DataManager
 		for (int i = 0; i < 9; i++)
 		{
 			special[i] = (enumState)PlayerPrefs.GetInt("special" + i, 0);
-			playedChars[i] = (enumSpecial)PlayerPrefs.GetInt("playedChars" + i, 3);
+			playedChars[i] = (enumSpecial)PlayerPrefs.GetInt("playedChars" + i, (int)enumSpecial.none);
 		}
 
 		// migration to new structure

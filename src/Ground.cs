@@ -91,7 +91,7 @@ public class Ground : MonoBehaviour
 		foreach (GameObject obj in listCenter) {
 			var card = obj.GetComponent<Card>();
 			// Month 13 marks a bonus card.
-			if(card.Month != 13)
+			if(card.Month != CardInfo.JOKER_MONTH)
 			{
 				return false;
 			}
@@ -729,7 +729,7 @@ public class Ground : MonoBehaviour
 		var card = currentCard.GetComponent<Card>();
 		// A bonus card goes straight to the player, steals a card, and another center card is
 		// flipped in its place.
-		if(card.Month == 13)
+		if(card.Month == CardInfo.JOKER_MONTH)
 		{
 			StartCoroutine(MoveToOwnAndStealEnemy());
 		} else {

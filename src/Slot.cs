@@ -280,7 +280,7 @@ public class Slot : MonoBehaviour {
 
         // Month 13 marks the joker, so it never changes the slot's month; a month of 99 would
         // still be stored.
-        if (c.Month < 13) {
+        if (c.Month < CardInfo.JOKER_MONTH) {
             this.Month = c.Month;
             this.MonthForDebug = this.Month;
         }
@@ -296,7 +296,7 @@ public class Slot : MonoBehaviour {
 
         c.Flip();
 
-        if (c.Month < 13) {
+        if (c.Month < CardInfo.JOKER_MONTH) {
             this.Month = c.Month;
             this.MonthForDebug = this.Month;
         }
@@ -322,7 +322,7 @@ public class Slot : MonoBehaviour {
     public void AddDefault() {
         Card card = currentCard.GetComponent<Card>();
 
-        if (card.Month < 13) {
+        if (card.Month < CardInfo.JOKER_MONTH) {
             this.Month = card.Month;
             this.MonthForDebug = this.Month;
         }
@@ -355,7 +355,7 @@ public class Slot : MonoBehaviour {
     void AddWithEffectOld() {
         Card card = currentCard.GetComponent<Card>();
 
-        if (card.Month < 13) {
+        if (card.Month < CardInfo.JOKER_MONTH) {
             this.Month = card.Month;
             this.MonthForDebug = this.Month;
         }
@@ -369,7 +369,7 @@ public class Slot : MonoBehaviour {
     void AddWithEffect() {
         Card card = currentCard.GetComponent<Card>();
 
-        if (card.Month < 13) {
+        if (card.Month < CardInfo.JOKER_MONTH) {
             this.Month = card.Month;
             this.MonthForDebug = this.Month;
         }
@@ -407,7 +407,7 @@ public class Slot : MonoBehaviour {
     public void AddCardByPlayer(GameObject _card) {
         Card c = _card.GetComponent<Card>();
 
-        if (c.Month < 13) {
+        if (c.Month < CardInfo.JOKER_MONTH) {
             this.Month = c.Month;
             this.MonthForDebug = this.Month;
         }
@@ -572,7 +572,7 @@ public class Slot : MonoBehaviour {
         GameObject ret = null;
         foreach (GameObject card in cards) {
             Card c = card.GetComponent<Card>();
-            if (c.Month == 13) {
+            if (c.Month == CardInfo.JOKER_MONTH) {
                 ret = card;
                 // No relayout is done here, unlike the other pop methods, and the early return
                 // skips ResetMonth.
@@ -886,7 +886,7 @@ public class Slot : MonoBehaviour {
         foreach (GameObject card in cards) {
             Card c = card.GetComponent<Card>();
             if (c.Index == _idx) {
-                if (c.Month == 13) return true;
+                if (c.Month == CardInfo.JOKER_MONTH) return true;
                 else return false;
             }
         }
@@ -896,7 +896,7 @@ public class Slot : MonoBehaviour {
     public bool CheckExistJoker() {
         foreach (GameObject card in cards) {
             Card c = card.GetComponent<Card>();
-            if (c.Month == 13) return true;
+            if (c.Month == CardInfo.JOKER_MONTH) return true;
         }
         return false;
     }
@@ -983,7 +983,7 @@ public class Slot : MonoBehaviour {
         foreach (GameObject card in cards) {
             Card c = card.GetComponent<Card>();
             // Month 99 is never counted, even when asked for.
-            if (c.Month == _month && c.Month != 99) {
+            if (c.Month == _month && c.Month != CardInfo.C_BLANK) {
                 sameMonthCount++;
             }
         }
@@ -1000,7 +1000,7 @@ public class Slot : MonoBehaviour {
         int i = 0;
         foreach (GameObject card in cards) {
             Card c = card.GetComponent<Card>();
-            if (_month == c.Month && c.Month != 99) {
+            if (_month == c.Month && c.Month != CardInfo.C_BLANK) {
                 sameIndexies[i] = c.Index;
                 i++;
             }
