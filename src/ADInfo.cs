@@ -207,9 +207,6 @@ void Init()
 
 	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
-		string type = args.Type;
-		double amount = args.Amount;
-
         // The reward is given whatever type and amount the ad reports.
         DataManager.Instance.GiveReward();
 	}

@@ -146,7 +146,6 @@ public class Card : MonoBehaviour
     public void ResetOrder(int _idx)
     {
         int i = 0;
-        GameObject[] childs = this.childs;
 
         miSortOrder = _idx;
 

@@ -1167,7 +1167,6 @@ public class DataManager
 		DateTime _date = _now.AddDays(UnityEngine.Random.Range(3, 8));
 
 		TimeSpan _span = _date.Subtract(_now);
-		int _second = (int)_span.TotalSeconds;
 
 		S_Revival2 _revival = new S_Revival2(_level, _date.ToBinary().ToString());
 		alRevival.Add(_revival);

@@ -176,7 +176,6 @@ public class Ground : MonoBehaviour
 	public void AddByPlayerWithEvent(GameObject obj, int effCode)
 	{
 		var card = obj.GetComponent<Card>();
-		int order = 0;
 		foreach (GameObject slotObj in listSlot) {
 			var slot = slotObj.GetComponent<Slot>();
 			if (slot.Month == card.Month) {
@@ -195,10 +194,8 @@ public class Ground : MonoBehaviour
 				}
 				return;
 			}
-			order++;
 		}
 
-		order = 0;
 		foreach (GameObject slotObj in listSlot) {
 			var slot = slotObj.GetComponent<Slot>();
 			if (slot.Month == 0) {
@@ -206,7 +203,6 @@ public class Ground : MonoBehaviour
 				slot.AddWithEffectWithCallbackFlip(obj, effCode);
 				return;
 			}
-			order++;
 		}
 	}
 
@@ -214,7 +210,6 @@ public class Ground : MonoBehaviour
 	{
 		var card = obj.GetComponent<Card>();
 		card.Flip();
-		int order = 0;
 		foreach (GameObject slotObj in listSlot) {
 			var slot = slotObj.GetComponent<Slot>();
 			if (slot.Month == card.Month) {
@@ -224,10 +219,8 @@ public class Ground : MonoBehaviour
 				FlipFromCenter();
 				return;
 			}
-			order++;
 		}
 
-		order = 0;
 		foreach (GameObject slotObj in listSlot) {
 			var slot = slotObj.GetComponent<Slot>();
 			if (slot.Month == 0) {
@@ -236,7 +229,6 @@ public class Ground : MonoBehaviour
 				FlipFromCenter();
 				return;
 			}
-			order++;
 		}
 	}
 
@@ -247,7 +239,6 @@ public class Ground : MonoBehaviour
 	{
 		var card = obj.GetComponent<Card>();
 		card.Flip();
-		int order = 0;
 		foreach (GameObject slotObj in listSlot) {
 			var slot = slotObj.GetComponent<Slot>();
 			if (slot.Month == card.Month) {
@@ -255,7 +246,6 @@ public class Ground : MonoBehaviour
 				lastAddedMonth = card.Month;
 				return;
 			}
-			order++;
 		}
 	}
 
@@ -263,7 +253,6 @@ public class Ground : MonoBehaviour
 	{
 		var card = obj.GetComponent<Card>();
 		card.Flip();
-		int order = 0;
 		foreach (GameObject slotObj in listSlot) {
 			var slot = slotObj.GetComponent<Slot>();
 			if (slot.Month == card.Month) {
@@ -271,7 +260,6 @@ public class Ground : MonoBehaviour
 				lastAddedMonth = card.Month;
 				return;
 			}
-			order++;
 		}
 	}
 

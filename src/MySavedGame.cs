@@ -301,8 +301,7 @@ public class MySavedGame : MonoBehaviour
 
 	public TimeSpan GetTotalPlayTime()
 	{
-		TimeSpan newTime = new TimeSpan(0, 0, 100);
-		return newTime;
+		return new TimeSpan(0, 0, 100);
 	}
 
 	public void DeleteSavedGame (ISavedGameMetadata game, byte[] savedData, System.TimeSpan totalPlaytime) 

@@ -222,7 +222,6 @@ public class PopResult : BasePop
         isBestMoney = false;
         isBestScore = false;
         // 밀고 닫고 가는 경우
-        long _tempMoney = (score + goCnt) * multiple * DataManager.Instance.GetStageMoney();
         // Stays zero on an opponent bankruptcy, so a restart after it moves no money.
         tempMoneyForMilgi = 0;
 

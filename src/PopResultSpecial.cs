@@ -116,11 +116,6 @@ public class PopResultSpecial : BasePop
     {
         isBankruptUser = false;
 
-        // For example, score 7, 2 go, x2 and a stage money of 100 gives (7+2)*2*100 = 1800. This
-        // value is computed but never used below, because the money parameter is what gets
-        // applied.
-        long tempMoney = (score + goCnt) * multiple * DataManager.Instance.GetStageMoney();
-
         if (PlayManager.Instance.IsUserWin)
         {            
             DataManager.countSpecialWin++;

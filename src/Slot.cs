@@ -821,8 +821,7 @@ public class Slot : MonoBehaviour {
     //! @~korean 카운트 텍스트 위치
     public float GetCountPosY() {
         if (cards.Count <= 0) return 0f;
-        float posY = GetLastCardPosY() + D.POS_USER_ONE_COUNT_Y;
-        return posY;
+        return GetLastCardPosY() + D.POS_USER_ONE_COUNT_Y;
     }
 
     //! @~korean 슬롯의 모든 카드에 터치 가능상태를 부여한다.
