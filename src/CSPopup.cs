@@ -19,7 +19,7 @@ public class CSPopup : MonoBehaviour
 
 	int miRecoveryNumber = 0;
 
-	string strAdInfo = string.Empty;
+	string strRecoveryInfo = string.Empty;
 
 	string tagIDOpen = "{아이디}";
 
@@ -87,7 +87,7 @@ public class CSPopup : MonoBehaviour
 		if (www.error == null) {
 			int iStart = www.text.IndexOf("{시작}");
 			int iEnd = www.text.Length;
-			strAdInfo = www.text.Substring(iStart, iEnd - iStart);
+			strRecoveryInfo = www.text.Substring(iStart, iEnd - iStart);
 
 			miRecoveryNumber = 0;
 			miRecoveryNumber = GetValueByTag(tagIDOpen, tagIDClose);
@@ -116,16 +116,16 @@ public class CSPopup : MonoBehaviour
 		int iVal = 0;
 
 
-		iS = strAdInfo.IndexOf(open);
+		iS = strRecoveryInfo.IndexOf(open);
 		if (iS == -1) return -1;
 		iS += open.Length;
 
-		iE = strAdInfo.IndexOf(close);
+		iE = strRecoveryInfo.IndexOf(close);
 		iLen = iE - iS;
 
 		// If the close tag is missing or comes before the text, the length falls back to one
 		// character.
-		iVal = int.Parse(strAdInfo.Substring(iS, iLen <= 0 ? 1 : iLen));
+		iVal = int.Parse(strRecoveryInfo.Substring(iS, iLen <= 0 ? 1 : iLen));
 		return iVal;
 	}
 

@@ -143,24 +143,24 @@ public class Card : MonoBehaviour
         myTrans.rotation = Quaternion.Euler(new Vector3(0, closeAngle, 0));
     }
 
-    public void ResetOrder(int _idx)
+    public void ResetOrder(int _order)
     {
         int i = 0;
 
-        miSortOrder = _idx;
+        miSortOrder = _order;
 
         foreach (GameObject _child in childs)
         {
             // 해당 부분은 Renderer 컴포넌트가 SpriteRenderer 이므로 SpriteRenderer 를 가져옵니다.
             if(i == D.CHILD_SHADOW || i == D.CHILD_STATIC2 || i == D.CHILD_FRONT || i == D.CHILD_BACK)
             {
-                _child.GetComponent<SpriteRenderer>().sortingOrder = _idx;
+                _child.GetComponent<SpriteRenderer>().sortingOrder = _order;
             }
             else
             {
                 foreach (Transform _grandChild in _child.transform)
                 {
-                    _grandChild.GetComponent<SpriteRenderer>().sortingOrder = _idx;
+                    _grandChild.GetComponent<SpriteRenderer>().sortingOrder = _order;
                 }
             }
             i++;
@@ -552,8 +552,7 @@ public class Card : MonoBehaviour
 
     public void Move(Vector3 target, float speed)
     {
-        // target and speed are ignored; the tween uses targetPosition's equivalent duration and
-        // speed from DataManager.
+        // speed is ignored; the tween takes its duration and speed from DataManager.
         LeanTween.move(gameObject, target, DataManager.mfTime).setSpeed(DataManager.mfSpeed).setEase(LeanTweenType.easeOutQuint).setOnComplete(SetNextAction);
     }
 

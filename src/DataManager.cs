@@ -808,10 +808,10 @@ public class DataManager
 	/// </summary>
 	public void SetAILevel()
 	{
-		int _rate = D.LEVEL_GROUP[curPlayLevel];
+		int _group = D.LEVEL_GROUP[curPlayLevel];
 		int _rand = UnityEngine.Random.Range(0, 100);
 
-		switch (_rate)
+		switch (_group)
 		{
 			case 0:
 				miAILevel = 1;
@@ -1232,8 +1232,8 @@ public class DataManager
 			DateTime _now = DateTime.Now;
 			// R_date is a DateTime.ToBinary value stored as text, so it is turned back into a
 			// DateTime with FromBinary.
-			long _nowLong = Convert.ToInt64(revival.R_date);
-			DateTime _date = DateTime.FromBinary(_nowLong);
+			long _dateBinary = Convert.ToInt64(revival.R_date);
+			DateTime _date = DateTime.FromBinary(_dateBinary);
 
 			if (_now >= _date)
 			{

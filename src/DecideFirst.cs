@@ -20,8 +20,8 @@ public class DecideFirst : MonoBehaviour {
     int selectedIndex1;
     int selectedIndex2;
 
-    int firstSelectIndex1;
-    int firstSelectIndex2;
+    int selectedValue1;
+    int selectedValue2;
 
 	void Awake()
 	{
@@ -84,7 +84,7 @@ public class DecideFirst : MonoBehaviour {
         {
             // 첫번재 카드 선택이후로 더이상 못누르게
             selectedIndex1 = _idx;
-            firstSelectIndex1 = usedValues[_idx];
+            selectedValue1 = usedValues[_idx];
 
             foreach(GameObject item in cards)
 			{
@@ -101,7 +101,7 @@ public class DecideFirst : MonoBehaviour {
 	{
 		int nRemain = GetRemainRandom (_idx);
 
-		firstSelectIndex2 = usedValues[nRemain];
+		selectedValue2 = usedValues[nRemain];
 
 		CardForPop card = cards[nRemain].GetComponent<CardForPop>();
 		card.OnlyMove();
@@ -118,7 +118,7 @@ public class DecideFirst : MonoBehaviour {
 
         // The higher card value wins first turn. Equal values cannot happen because the draws are
         // unique.
-        if (firstSelectIndex1 > firstSelectIndex2)
+        if (selectedValue1 > selectedValue2)
         {
             // 내가선
             PlayManager.Instance.IsUserTurn = true;

@@ -309,10 +309,10 @@ public class Ground : MonoBehaviour
 				// Flipped card matches the month just played, so the slot count includes the
 				// played card.
 				if(lastAddedMonth == slot.Month) {//자+1로
-					int res = slot.GetCount();
+					int count = slot.GetCount();
 					// Three cards means played card plus two on the field, and the flip makes
 					// four.
-					if(res == 3) {
+					if(count == 3) {
 						var idxs = slot.GetAllIndex();
 						foreach(int idx in idxs)
 						{
@@ -330,7 +330,7 @@ public class Ground : MonoBehaviour
 							slot.AddWithEffectWithCallback(currentCard, (int)enumEffect.bombN);
 						}
 					}
-					else if(res == 2) {//뻑
+					else if(count == 2) {//뻑
 						if(PlayManager.Instance.IsLastTurn()) {
 							slot.AddWithEffectWithCallback(currentCard, (int)enumEffect.put);	
 						} else {
@@ -382,7 +382,7 @@ public class Ground : MonoBehaviour
 							}
 						}
 					}
-					else if(res == 1) {
+					else if(count == 1) {
 						var idxs = slot.GetAllIndex();
 						foreach(int val in idxs)
 						{

@@ -46,13 +46,13 @@ public class PlayInfo : MonoBehaviour
     bool isEnemy;
 
     /// <summary>
-    /// _enemyOrUser is true for the AI side. Go, shake and bbuck markers, their counts, all penalty
+    /// _isEnemy is true for the AI side. Go, shake and bbuck markers, their counts, all penalty
     /// markers and both set-marker groups start hidden. Score starts at "0점" and the streak text
     /// starts empty, on both sides.
     /// </summary>
-    public void Init(bool _enemyOrUser)
+    public void Init(bool _isEnemy)
     {
-        isEnemy = _enemyOrUser;
+        isEnemy = _isEnemy;
 
         objGo.SetActive(false);
         objShake.SetActive(false);

@@ -243,7 +243,7 @@ public class PopResult : BasePop
             }
 
             // 상대 돈 얻어오기
-            long _tempAIMoney = DataManager.mlAIMoney;
+            long _aiMoney = DataManager.mlAIMoney;
 
             SetBGM(true);
             // 상대 돈을 계속 차감시킨다.
@@ -253,7 +253,7 @@ public class PopResult : BasePop
                 isBankruptOther = true;
                 result = enumGameResult.enemyBankrupt;
                 DataManager.Instance.ProcessEnemyBankrupt();
-                isBestMoney = DataManager.Instance.AddUserMoney(_tempAIMoney);
+                isBestMoney = DataManager.Instance.AddUserMoney(_aiMoney);
             }
             else
             {
@@ -267,7 +267,7 @@ public class PopResult : BasePop
             // 랭킹 갱신 확인
             isBestScore = DataManager.Instance.SetResultScore((score + goCnt) * multiple);
             
-            SetWinText(score, multiple, goCnt, isBankruptOther ? _tempAIMoney : money);
+            SetWinText(score, multiple, goCnt, isBankruptOther ? _aiMoney : money);
         }
         else
         {
@@ -275,19 +275,19 @@ public class PopResult : BasePop
             PlayManager.Instance.countMilgi = 0;
             result = enumGameResult.lose;
             // Read the user's balance first so a bankruptcy transfers only what the user held.
-            long _tempMoney1 = DataManager.mlUserWealth;
+            long _userMoney = DataManager.mlUserWealth;
 
-            long _money = DataManager.Instance.ReduceUserMoney(money);
+            long _leftMoney = DataManager.Instance.ReduceUserMoney(money);
 
             SetBGM(false);
-            if (_money == 0)
+            if (_leftMoney == 0)
             {
                 // 파산한 경우비
                 isBankruptUser = true;
                 result = enumGameResult.userBankrupt;
                 DataManager.mainPopType = enumMainPopType.bankrupt;
-                DataManager.Instance.AddAIMoney(_tempMoney1);
-                tempMoneyForMilgi = _tempMoney1;
+                DataManager.Instance.AddAIMoney(_userMoney);
+                tempMoneyForMilgi = _userMoney;
             }
             else
             {
@@ -300,7 +300,7 @@ public class PopResult : BasePop
             // 승리숫자 초기화
             PlayManager.Instance.user.winRowCount = 0;
 
-            SetLoseText(score, multiple, goCnt, isBankruptUser ? _tempMoney1 : money);
+            SetLoseText(score, multiple, goCnt, isBankruptUser ? _userMoney : money);
         }
 
         // 버튼

@@ -139,8 +139,8 @@ public class PopResultSpecial : BasePop
             result = enumGameResult.specialLose;            
 
             //바바리안 특수, 패를 했는데 금액이 모자라면 파산
-            long temp = DataManager.mlUserWealth;
-            long m = 0;
+            long wealthBefore = DataManager.mlUserWealth;
+            long wealthAfter = 0;
 
             SetBGM(false);
 
@@ -148,11 +148,11 @@ public class PopResultSpecial : BasePop
             {
                 // Only the barbarian stage takes money from the user on a loss. Other characters
                 // lose nothing here.
-                m = DataManager.Instance.ReduceUserMoney(money);
+                wealthAfter = DataManager.Instance.ReduceUserMoney(money);
 
                 // A return value of 0 from the reduction is treated as bankruptcy. The main screen
                 // then opens with the bankrupt popup.
-                if(m == 0)
+                if(wealthAfter == 0)
                 {
                     isBankruptUser = true;
                     DataManager.mainPopType = enumMainPopType.bankrupt;
@@ -165,7 +165,7 @@ public class PopResultSpecial : BasePop
             }
 
             PlayManager.Instance.user.winRowCount = 0;
-            SetLoseText(score, multiple, goCnt, isBankruptUser ? temp : money);
+            SetLoseText(score, multiple, goCnt, isBankruptUser ? wealthBefore : money);
         }
 
         SetButton();

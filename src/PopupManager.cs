@@ -341,24 +341,24 @@ public class PopupManager : MonoBehaviour
     {
         var level = DataManager.miAILevel;
 
-        int temp = 0;
+        int scoreLimit = 0;
 
         switch (level)
         {
             case 4:
-                temp = 3; break;
+                scoreLimit = 3; break;
             case 3:
-                temp = 4; break;
+                scoreLimit = 4; break;
             case 2:
-                temp = 5; break;
+                scoreLimit = 5; break;
             case 1:
-                temp = 6; break;
+                scoreLimit = 6; break;
             default:
-                temp = 5; break;
+                scoreLimit = 5; break;
         }
 
         // The check compares the user's score, not the enemy's.
-        if (PlayManager.Instance.user.totalScore < temp)
+        if (PlayManager.Instance.user.totalScore < scoreLimit)
         {
             SetEvent(ClickEvent.d_GOSTOP_GO_OTHER);
         }

@@ -8,12 +8,12 @@ public class Shadow : MonoBehaviour {
 
     private void Update()
     {
-        float value = transform.parent.localScale.x - 0.8f;
+        float offset = transform.parent.localScale.x - 0.8f;
         
-        if (value < 0)
-            value = 0;
+        if (offset < 0)
+            offset = 0;
         
         // z is fixed at 0.1 so the shadow keeps the same depth however the parent moves.
-        transform.position = new Vector3(transform.parent.position.x + value, transform.parent.position.y - value, 0.1f);
+        transform.position = new Vector3(transform.parent.position.x + offset, transform.parent.position.y - offset, 0.1f);
     }
 }

@@ -446,17 +446,17 @@ public class Slot : MonoBehaviour {
 
     public GameObject PopCardRandom() {
         GameObject card = null;
-        int cnt = 0;
+        int idx = 0;
 
         if (cards.Count == 1) {
             card = (GameObject) cards[0];
             cards.Clear();
         } else {
-            // Range with int bounds excludes the max, so cnt is a valid index 0..Count-1; an empty
+            // Range with int bounds excludes the max, so idx is a valid index 0..Count-1; an empty
             // list gets here and throws.
-            cnt = UnityEngine.Random.Range(0, cards.Count);
-            card = (GameObject) cards[cnt];
-            cards.RemoveAt(cnt);
+            idx = UnityEngine.Random.Range(0, cards.Count);
+            card = (GameObject) cards[idx];
+            cards.RemoveAt(idx);
             ArrangeCardsNoNext();
         }
 
@@ -1017,9 +1017,9 @@ public class Slot : MonoBehaviour {
     //! @~korean 랜덤 인덱스 반환
     public int GetRandomIndex() {
         // Throws on an empty slot.
-        int cnt = UnityEngine.Random.Range(0, cards.Count);
+        int idx = UnityEngine.Random.Range(0, cards.Count);
         int retIdx = 0;
-        Card c = ((GameObject)cards[cnt]).GetComponent<Card>();
+        Card c = ((GameObject)cards[idx]).GetComponent<Card>();
         retIdx = c.Index;
         return retIdx;
     }
