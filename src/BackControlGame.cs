@@ -11,7 +11,7 @@ public class BackControlGame : MonoBehaviour
 
 	Vector3 SCALE_ZOOM;
 
-	//FadeOut Variables
+	//FadeIn Variables
 	float mfDuration = 0.5f;
 	float mfElapsedTime;
 	float mfMin;
@@ -29,14 +29,14 @@ public class BackControlGame : MonoBehaviour
 	// Awake is called when the script instance is being loaded.
 	void Awake()
 	{
-		//FadeOut을 위한 SpriteRenderer
+		//FadeIn을 위한 SpriteRenderer
 		sprite = objUI.GetComponent<SpriteRenderer>();
 	}
 
 	void Start()
 	{
 		// Fades the UI sprite in, from alpha 0 to 1, over 0.5 seconds.
-		StartFadeOut();
+		StartFadeIn();
 
 
 
@@ -48,21 +48,21 @@ public class BackControlGame : MonoBehaviour
 		if (!isStart) {
 			return;
 		}
-		UpdateFadeOut();
+		UpdateFadeIn();
 	}
 
-	public void StartFadeOut()
+	public void StartFadeIn()
 	{
 		isStart = true;
 		startTime = Time.time;
 		mfElapsedTime = 0;
 	}
 
-	//Fade Out
-	void UpdateFadeOut()
+	//Fade In
+	void UpdateFadeIn()
 	{
 		// t drives the curve, and the summed deltaTime decides when to stop. Both measure the same
-		// span from StartFadeOut.
+		// span from StartFadeIn.
 		float t = (Time.time - startTime) / mfDuration;
 		mfElapsedTime += Time.deltaTime;
 		if (mfDuration > mfElapsedTime) {
