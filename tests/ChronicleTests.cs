@@ -1,4 +1,4 @@
-// Job 8: the chronicle (History scene), cloud save and load, leaderboard, cloud wealth on the title, the hidden
+// The chronicle (History scene), cloud save and load, leaderboard, cloud wealth on the title, the hidden
 // recovery restore; the saved-game bytes and the binder that reads them.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Job 7: items earned by rewarded video in the Skill scene; the item counting rules.
+// Items earned by rewarded video in the Skill scene; the item counting rules.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 2, 3 and 9: the level map, its start/special/busy popups, the notices and settings, revivals; level progress.
+// The level map, its start/special/busy popups, the notices and settings, revivals; level progress.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

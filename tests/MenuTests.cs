@@ -1,4 +1,4 @@
-// Job 6: the in-game slide menu, back and home keys, captured-card panels, skills, auto play, share and exit.
+// The in-game slide menu, back and home keys, captured-card panels, skills, auto play, share and exit.
 using System.Linq;
 using UnityEngine;
 using Xunit;

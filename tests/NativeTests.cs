@@ -1,4 +1,4 @@
-// Job 10: the native test menu (UMenu scene) reaches the ad plugin and the device.
+// The native test menu (UMenu scene) reaches the ad plugin and the device.
 using System.Linq;
 using UnityEngine;
 using Xunit;

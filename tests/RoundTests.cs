@@ -1,4 +1,4 @@
-// Job 4: a full round by taps: turns, go/stop, the result and money, nagari, push, restart, bankruptcy.
+// A full round by taps: turns, go/stop, the result and money, nagari, push, restart, bankruptcy.
 using System.Linq;
 using UnityEngine;
 using Xunit;

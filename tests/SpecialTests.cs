@@ -1,4 +1,4 @@
-// Job 5: special-character levels: three rounds against one character, its own go/stop, bbuck and result rules.
+// Special-character levels: three rounds against one character, its own go/stop, bbuck and result rules.
 using System;
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 1: the Loading scene counts up and opens the Title.
+// The Loading scene counts up and opens the Title.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
