@@ -15,8 +15,6 @@ namespace GoogleMobileAds.Api
 
 	public class Reward : EventArgs
 	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
 	}
 
 	static class AdEvents
@@ -105,7 +103,7 @@ namespace GoogleMobileAds.Api
 			Engine.Print("[ad] reward video");
 			AdEvents.Raise(OnAdOpening, this, EventArgs.Empty);
 			AdEvents.Raise(OnAdStarted, this, EventArgs.Empty);
-			AdEvents.Raise(OnAdRewarded, this, new Reward { Type = "reward", Amount = 1 });
+			AdEvents.Raise(OnAdRewarded, this, new Reward());
 			AdEvents.Raise(OnAdClosed, this, EventArgs.Empty);
 		}
 	}
